@@ -1,0 +1,10 @@
+namespace LANNETRA.Interfaces
+{
+    /// <summary>
+    /// Platform service returning the device identifier.
+    /// </summary>
+    public interface IDevice
+    {
+        string GetIdentifier();
+    }
+}

@@ -1,0 +1,10 @@
+namespace LANNETRA.Interfaces
+{
+    /// <summary>
+    /// Platform service returning the push notification token.
+    /// </summary>
+    public interface INotificationService
+    {
+        string GetTokenNotification();
+    }
+}

@@ -1,0 +1,13 @@
+namespace LANNETRA.Common.Helpers
+{
+    public static class KeyEncripter
+    {
+        public static string Key
+        {
+            get
+            {
+                return "ENCRYPTION_KEY_PLACEHOLDER";
+            }
+        }
+    }
+}
