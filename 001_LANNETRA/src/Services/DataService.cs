@@ -2,7 +2,6 @@ using LANNETRA.Common.Models;
 using LANNETRA.Common.Models.Local;
 using LANNETRA.Interfaces;
 using SQLite;
-using Syncfusion.SfPicker.XForms;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -8,7 +8,6 @@ using LANNETRA.Services;
 using LANNETRA.Common.Helpers;
 using LANNETRA.Common.Models;
 using LANNETRA.Common.Models.Local;
-using LANNETRA.CustomControls.FabButton.Helpers;
 using LANNETRA.Helpers;
 
 namespace LANNETRA.ViewModels

@@ -355,7 +355,7 @@ namespace LANNETRA.ViewModels
         {
             try
             {
-                var acceso = await MainViewModel.GetInstance().DataService.AccesoHotelPage(pag: 3, accode: 1);
+                var acceso = await MainViewModel.GetInstance().DataService.AccesoHotelPage(3, 1);
                 var nuevosArriviDataRow = new List<DisponibilitaGridViewModel>();
                 if (acceso)
                 {
@@ -388,7 +388,7 @@ namespace LANNETRA.ViewModels
         {
             try
             {
-                var acceso = await MainViewModel.GetInstance().DataService.AccesoHotelPage(pag: 3, accode: 2);
+                var acceso = await MainViewModel.GetInstance().DataService.AccesoHotelPage(3, 2);
                 var nuevosArriviDataRow = new List<DisponibilitaGridViewModel>();
                 if (acceso)
                 {
@@ -423,7 +423,7 @@ namespace LANNETRA.ViewModels
         {
             try
             {
-                var acceso = await MainViewModel.GetInstance().DataService.AccesoHotelPage(pag: 3, accode: 3);
+                var acceso = await MainViewModel.GetInstance().DataService.AccesoHotelPage(3, 3);
                 var nuevosArriviDataRow = new List<DisponibilitaGridViewModel>();
 
                 if (acceso)

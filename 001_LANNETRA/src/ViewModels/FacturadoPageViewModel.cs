@@ -203,7 +203,7 @@ namespace LANNETRA.ViewModels
             // A user without full access to function 1 gets only the hotels they may see, and the
             // consolidated column stays null. A user with full access also gets the consolidated
             // row.
-            if (!await MainViewModel.GetInstance().DataService.AccesoPageAll(funzioneCode: 1))
+            if (!await MainViewModel.GetInstance().DataService.AccesoPageAll(1))
             {
                 if (await MainViewModel.GetInstance().DataService.AccesoHotelPage(1, 1))
                 {

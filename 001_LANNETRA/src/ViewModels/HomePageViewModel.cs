@@ -3,7 +3,6 @@ using LANNETRA.Common.Helpers;
 using LANNETRA.Common.Models;
 using LANNETRA.Common.Models.Local;
 using LANNETRA.Helpers;
-using LANNETRA.Resx;
 using LANNETRA.Services;
 using LANNETRA.Views;
 using System;
@@ -177,9 +176,9 @@ namespace LANNETRA.ViewModels
             CargaOcupacionCommand = new Command(CargaOcupacion);
             CargaComparacionCommand = new Command(CargaComparacion);
 
-            // Taken once from the occupancy sync date when the page is built. It does not refresh
-            // if a later sync changes that date.
-            this.FSincronizacion = MainViewModel.GetInstance().FechaSincronizacionOcupacion;
+            // Taken from the last sync date when the page is built; later syncs push the new date
+            // here through MainViewModel.FechaSincronizacion's setter.
+            this.FSincronizacion = MainViewModel.GetInstance().FechaSincronizacion;
 
             // Tile enablement must be set before the news styles run: each SetStyleNews* method
             // returns early with the tile's default border and no badge when its IsEnabled flag is
@@ -217,7 +216,7 @@ namespace LANNETRA.ViewModels
 
                 // Access is checked again against the data service on every tap, separately from
                 // the IsEnabled flags loaded once when this page was built.
-                bool accesoHotel = await MainViewModel.GetInstance().DataService.AccesoPage((int)PosiblePage.Facturado);
+                bool accesoHotel = await MainViewModel.GetInstance().DataService.AccesoPage((int)PosiblePage.FacturadoPage);
                 if (!accesoHotel) {
                     await Application.Current.MainPage.DisplayAlert("LANNETRA", "Senza accesso a questa opzione", "OK");
                     await Task.Delay(1000);
@@ -256,7 +255,7 @@ namespace LANNETRA.ViewModels
             try {
                 MainViewModel.GetInstance().IsRunning = true;
 
-                bool accesoHotel = await MainViewModel.GetInstance().DataService.AccesoPage((int)PosiblePage.DatoTecnico);
+                bool accesoHotel = await MainViewModel.GetInstance().DataService.AccesoPage((int)PosiblePage.DatoTecnicoPage);
                 if (!accesoHotel) {
                     await Application.Current.MainPage.DisplayAlert("LANNETRA", "Senza accesso a questa opzione", "OK");
                     await Task.Delay(1000);
@@ -286,7 +285,7 @@ namespace LANNETRA.ViewModels
             try {
                 MainViewModel.GetInstance().IsRunning = true;
 
-                bool accesoHotel = await MainViewModel.GetInstance().DataService.AccesoPage((int)PosiblePage.Disponibilita);
+                bool accesoHotel = await MainViewModel.GetInstance().DataService.AccesoPage((int)PosiblePage.DisponibilidadPage);
                 if (!accesoHotel) {
                     await Application.Current.MainPage.DisplayAlert("LANNETRA", "Senza accesso a questa opzione", "OK");
                     await Task.Delay(1000);
@@ -317,7 +316,7 @@ namespace LANNETRA.ViewModels
             try {
                 MainViewModel.GetInstance().IsRunning = true;
 
-                bool accesoHotel = await MainViewModel.GetInstance().DataService.AccesoPage((int)PosiblePage.Online);
+                bool accesoHotel = await MainViewModel.GetInstance().DataService.AccesoPage((int)PosiblePage.OnlinePage);
                 if (!accesoHotel) {
                     await Application.Current.MainPage.DisplayAlert("LANNETRA", "Senza accesso a questa opzione", "OK");
                     await Task.Delay(1000);
@@ -348,7 +347,7 @@ namespace LANNETRA.ViewModels
             try {
                 MainViewModel.GetInstance().IsRunning = true;
 
-                bool accesoHotel = await MainViewModel.GetInstance().DataService.AccesoPage((int)PosiblePage.Occupazione);
+                bool accesoHotel = await MainViewModel.GetInstance().DataService.AccesoPage((int)PosiblePage.OcupacionPage);
                 if (!accesoHotel) {
                     await Application.Current.MainPage.DisplayAlert("LANNETRA", "Senza accesso a questa opzione", "OK");
                     await Task.Delay(1000);
@@ -379,7 +378,7 @@ namespace LANNETRA.ViewModels
             try {
                 MainViewModel.GetInstance().IsRunning = true;
 
-                bool accesoHotel = await MainViewModel.GetInstance().DataService.AccesoPage((int)PosiblePage.Comparacion);
+                bool accesoHotel = await MainViewModel.GetInstance().DataService.AccesoPage((int)PosiblePage.ComparacionPage);
                 if (!accesoHotel) {
                     await Application.Current.MainPage.DisplayAlert("LANNETRA", "Senza accesso a questa opzione", "OK");
                     await Task.Delay(1000);
@@ -615,7 +614,7 @@ namespace LANNETRA.ViewModels
                 int opcion = 0;
 
                 //Facturacion
-                opcion = Convert.ToInt32((int)PosiblePage.Facturado);
+                opcion = Convert.ToInt32((int)PosiblePage.FacturadoPage);
                 // Any number of matching entries counts as access, so duplicate entries for the
                 // same option do no harm.
                 var valida1 = MainViewModel.GetInstance().SeguridadOpcionHotel.Where(w => w.SOH_OPCION == opcion && w.SOH_ACCESO).ToList();
@@ -623,31 +622,31 @@ namespace LANNETRA.ViewModels
                 if (valida1.Count > 0) { this.IsEnabledDiaFacturado = true; }
 
                 //Dato Tecnico
-                opcion = Convert.ToInt32((int)PosiblePage.DatoTecnico);
+                opcion = Convert.ToInt32((int)PosiblePage.DatoTecnicoPage);
                 var valida2 = MainViewModel.GetInstance().SeguridadOpcionHotel.Where(w => w.SOH_OPCION == opcion && w.SOH_ACCESO).ToList();
                 this.IsEnabledDiaTecnico = false;
                 if (valida2.Count > 0) { this.IsEnabledDiaTecnico = true; }
 
                 //Disponibilidad
-                opcion = Convert.ToInt32((int)PosiblePage.Disponibilita);
+                opcion = Convert.ToInt32((int)PosiblePage.DisponibilidadPage);
                 var valida3 = MainViewModel.GetInstance().SeguridadOpcionHotel.Where(w => w.SOH_OPCION == opcion && w.SOH_ACCESO).ToList();
                 this.IsEnabledDisponibilidad = false;
                 if (valida3.Count > 0) { this.IsEnabledDisponibilidad = true; }
 
                 //Online
-                opcion = Convert.ToInt32((int)PosiblePage.Online);
+                opcion = Convert.ToInt32((int)PosiblePage.OnlinePage);
                 var valida4 = MainViewModel.GetInstance().SeguridadOpcionHotel.Where(w => w.SOH_OPCION == opcion && w.SOH_ACCESO).ToList();
                 this.IsEnabledOnline = false;
                 if (valida4.Count > 0) { this.IsEnabledOnline = true; }
 
                 //Porcentaje de ocupación
-                opcion = Convert.ToInt32((int)PosiblePage.Occupazione);
+                opcion = Convert.ToInt32((int)PosiblePage.OcupacionPage);
                 var valida5 = MainViewModel.GetInstance().SeguridadOpcionHotel.Where(w => w.SOH_OPCION == opcion && w.SOH_ACCESO).ToList();
                 this.IsEnabledPorcentajeOcupacion = false;
                 if (valida5.Count > 0) { this.IsEnabledPorcentajeOcupacion = true; }
 
                 //Comparación año anterior
-                opcion = Convert.ToInt32((int)PosiblePage.Comparacion);
+                opcion = Convert.ToInt32((int)PosiblePage.ComparacionPage);
                 var valida6 = MainViewModel.GetInstance().SeguridadOpcionHotel.Where(w => w.SOH_OPCION == opcion && w.SOH_ACCESO).ToList();
                 this.IsEnabledComparacionAnoAnterio = false;
                 if (valida6.Count > 0) { this.IsEnabledComparacionAnoAnterio = true; }

@@ -2,7 +2,6 @@ using LANNETRA.Common.Extensions;
 using LANNETRA.Common.Helpers;
 using LANNETRA.Common.Models;
 using LANNETRA.Common.Models.Local;
-using LANNETRA.Common.Utilities;
 using LANNETRA.Helpers;
 using LANNETRA.Interfaces;
 using LANNETRA.Services;

@@ -1,8 +1,5 @@
 using LANNETRA.Common.Models;
 using LANNETRA.Common.Models.Local;
-using LANNETRA.Common.Models.LANNETRAApi;
-using LANNETRA.Common.ModelsTO;
-using LANNETRA.Common.Utilities;
 using LANNETRA.Helpers;
 using LANNETRA.Services;
 using Xamarin.Forms;

@@ -194,10 +194,10 @@ namespace LANNETRA.ViewModels
 
                 // Full access overrides the three per-hotel checks; they only matter when this is
                 // false.
-                var accesoAll = await MainViewModel.GetInstance().DataService.AccesoPageAll((int)Common.Enums.Modulo.Ocupacion);
-                var accesoNord = await MainViewModel.GetInstance().DataService.AccesoHotelPage((int)Common.Enums.Modulo.Ocupacion, (int)Common.Enums.Hotel.Nord);
-                var accesoOvest = await MainViewModel.GetInstance().DataService.AccesoHotelPage((int)Common.Enums.Modulo.Ocupacion, (int)Common.Enums.Hotel.Ovest);
-                var accesoStadio = await MainViewModel.GetInstance().DataService.AccesoHotelPage((int)Common.Enums.Modulo.Ocupacion, (int)Common.Enums.Hotel.Stadio);
+                var accesoAll = await MainViewModel.GetInstance().DataService.AccesoPageAll((int)PosiblePage.OcupacionPage);
+                var accesoNord = await MainViewModel.GetInstance().DataService.AccesoHotelPage((int)PosiblePage.OcupacionPage, (int)PosibleHotel.Nord);
+                var accesoOvest = await MainViewModel.GetInstance().DataService.AccesoHotelPage((int)PosiblePage.OcupacionPage, (int)PosibleHotel.Ovest);
+                var accesoStadio = await MainViewModel.GetInstance().DataService.AccesoHotelPage((int)PosiblePage.OcupacionPage, (int)PosibleHotel.Stadio);
 
                 // Every hotel series gets exactly one point per date, so the three series stay
                 // aligned on the same x labels even for hotels the user may not see.

@@ -6,11 +6,9 @@ using LANNETRA.Views;
 using static LANNETRA.ViewModels.OnlineViewModel;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
-using LANNETRA.Common.Services;
 using LANNETRA.Common.Models;
 using System.Linq;
 using LANNETRA.Common.Models.Local;
-using LANNETRA.Common.Models.Response;
 using LANNETRA.Helpers;
 
 namespace LANNETRA.ViewModels

@@ -1,19 +1,12 @@
 using LANNETRA.Common.Models;
-using LANNETRA.DataMock;
-using LANNETRA.Models;
 using LANNETRA.Services;
 using LANNETRA.Views;
-using Syncfusion.SfPicker.XForms;
 using Xamarin.Forms;
-using Syncfusion.ListView.XForms;
 using Xamarin.Essentials;
 using Plugin.DeviceInfo;
-using LANNETRA.Common.DataTemplates;
-using LANNETRA.Common.Utils;
 using LANNETRA.Common.Models.Local;
 using System.Net.Mail;
 using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
-using LANNETRA.Resources.Localization.Idiomas;
 
 namespace LANNETRA.ViewModels
 {

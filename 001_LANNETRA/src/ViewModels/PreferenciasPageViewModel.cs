@@ -1,5 +1,3 @@
-using LANNETRA.Common.Utils;
-using LANNETRA.Resources.Localization.Idiomas;
 using LANNETRA.Services;
 using System;
 using System.Threading.Tasks;
