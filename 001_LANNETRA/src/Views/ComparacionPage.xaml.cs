@@ -5,15 +5,12 @@ using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using LANNETRA.ViewModels;
-using LANNETRA.ViewModels.TabComparacao;
-using LANNETRA.Views.NavigationDrawer;
 using Color = Xamarin.Forms.Color;
 using Syncfusion.XForms.TabView;
 using System.Threading.Tasks;
 
 namespace LANNETRA.Views 
 { 
-    [global::Xamarin.Forms.Xaml.XamlFilePathAttribute("Views\\ComparacionPage.xaml")]
     [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
     public partial class ComparacionPage : global::Xamarin.Forms.ContentPage
     {

@@ -1,7 +1,3 @@
-using LANNETRA.Models.Management;
-using LANNETRA.Models.Request;
-using LANNETRA.Resources;
-using LANNETRA.Std;
 using LANNETRA.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.PancakeView;
@@ -17,14 +13,14 @@ namespace LANNETRA.Views
         /// in its own equal-width column. Returns object so it can serve as a DataTemplate factory;
         /// each call makes a fresh, unshared view tree.
         /// </summary>
-        private object LoadDataTemplate() 
+        private object LoadDataTemplateNord() 
         {
             // Page resources win over application resources. A key missing from both makes the
             // indexer throw, and a non-Style value fails the cast.
-            Style FindStyle(string key) =>
+            Xamarin.Forms.Style FindStyle(string key) =>
                 Resources != null && Resources.TryGetValue(key, out var value)
-                    ? (Style)value
-                    : (Style)Application.Current.Resources[key];
+                    ? (Xamarin.Forms.Style)value
+                    : (Xamarin.Forms.Style)Application.Current.Resources[key];
 
             // Six star columns share the width evenly. The column indexes set below (0 to 5) must
             // stay within this count.

@@ -3,29 +3,17 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using LANNETRA.Common.Helpers;
 using LANNETRA.Services;
-using LANNETRA.Common.Services;
-using LANNETRA.Common.Entities;
-using LANNETRA.Common.Services.Models;
 using Syncfusion.SfChart.XForms;
-using LANNETRA.Common.Entities.Models;
 using System.Net.Http;
-using LANNETRA.Common.Response;
 using System.Net.Http.Headers;
-using LANNETRA.Dependencies;
 using Xamarin.Forms.PancakeView;
 
 namespace LANNETRA.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DisponibilidadPage : ContentPage
     {
 
-        public DisponibilidadPage()
-        {
-            InitializeComponent();
-        }
-
-        private object LoadDataTemplate()
+        private object LoadDataTemplateOvest()
         {
             var grid = new Grid
             {
@@ -42,14 +30,14 @@ namespace LANNETRA.Views
 
             // A missing style key yields null, and the cast to Style accepts null, so the cell
             // falls back to default look; the Color casts below would throw instead.
-            var dayCell = new PancakeView { Style = (Style)FindResource("StyleButtonYumiCons") };
+            var dayCell = new PancakeView { Style = (Xamarin.Forms.Style)FindResource("StyleButtonYumiCons") };
             // The day cell's gradient runs from ColorDesde to ColorHasta of the bound row.
             dayCell.SetBinding(PancakeView.BackgroundGradientStartColorProperty, "ColorDesde");
             dayCell.SetBinding(PancakeView.BackgroundGradientEndColorProperty, "ColorHasta");
             var dayLabel = new Label();
             // "dd" shows only the two-digit day, so DATA on 5 March renders as "05".
             dayLabel.SetBinding(Label.TextProperty, "DATA", stringFormat: "{0:dd}");
-            dayLabel.Style = (Style)FindResource("StyleLabelCenter");
+            dayLabel.Style = (Xamarin.Forms.Style)FindResource("StyleLabelCenter");
             dayCell.Content = dayLabel;
             Grid.SetColumn(dayCell, 0);
             grid.Children.Add(dayCell);
@@ -61,12 +49,12 @@ namespace LANNETRA.Views
             grid.Children.Add(CreateCountCell(5, "CSUI"));
             grid.Children.Add(CreateCountCell(6, "FAM"));
 
-            var totalCell = new PancakeView { Style = (Style)FindResource("StyleButtonYumiOvest") };
+            var totalCell = new PancakeView { Style = (Xamarin.Forms.Style)FindResource("StyleButtonYumiOvest") };
             var totalLabel = new Label();
             // N0 rounds to a whole number with group separators, so 1234.6 shows as "1,235" under
             // an English culture.
             totalLabel.SetBinding(Label.TextProperty, "TOTAL", stringFormat: "{0:N0}");
-            totalLabel.Style = (Style)FindResource("StyleLabelCenter");
+            totalLabel.Style = (Xamarin.Forms.Style)FindResource("StyleLabelCenter");
             totalLabel.TextColor = (Color)FindResource("ColorTextOvest");
             totalCell.Content = totalLabel;
             Grid.SetColumn(totalCell, 7);
@@ -82,12 +70,12 @@ namespace LANNETRA.Views
         {
             var cell = new PancakeView
             {
-                Style = (Style)FindResource("StyleButtonYumiGray"),
+                Style = (Xamarin.Forms.Style)FindResource("StyleButtonYumiGray"),
                 BorderColor = (Color)FindResource("ColorOvest")
             };
             var label = new Label();
             label.SetBinding(Label.TextProperty, path, stringFormat: "{0:N0}");
-            label.Style = (Style)FindResource("StyleLabelCenter");
+            label.Style = (Xamarin.Forms.Style)FindResource("StyleLabelCenter");
             label.TextColor = Color.Black;
             cell.Content = label;
             Grid.SetColumn(cell, column);

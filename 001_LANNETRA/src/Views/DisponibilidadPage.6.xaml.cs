@@ -1,16 +1,11 @@
-using Syncfusion.SfTabView.XForms;
-using LANNETRA.Common.Entities;
-using LANNETRA.Common.Services;
 using LANNETRA.Helpers;
 using LANNETRA.ViewModels;
 using Syncfusion.SfBusyIndicator.XForms;
-using Syncfusion.SfListView.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace LANNETRA.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DisponibilidadPage : ContentPage
     {
         /// <summary>

@@ -1,4 +1,3 @@
-using LANNETRA.Controls;
 using System.Runtime.CompilerServices;
 using Xamarin.Essentials;
 using Xamarin.Forms;

@@ -11,11 +11,21 @@ namespace LANNETRA.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DisponibilidadPage : ContentPage
     {
+        /// <summary>
+        /// Any code that touches named controls from the XAML must come after InitializeComponent,
+        /// since those fields are null before it runs.
+        /// </summary>
         public DisponibilidadPage()
         {
             InitializeComponent();
 
             NavigationPage.SetHasNavigationBar(this, false);
+
+            // Each hotel fills its own columns (DisponibilidadPageViewModel), so each tab gets its
+            // own row layout.
+            listNord.ItemTemplate = new DataTemplate(LoadDataTemplateNord);
+            listOvest.ItemTemplate = new DataTemplate(LoadDataTemplateOvest);
+            listStadio.ItemTemplate = new DataTemplate(new RowTemplate().LoadDataTemplate);
 
             //Seleccionar el primer hotel que este permitido
 

@@ -1,4 +1,6 @@
+using System;
 using System.Linq;
+using LANNETRA.ViewModels;
 using Syncfusion.SfBusyIndicator.XForms;
 using Xamarin.Forms;
 using PancakeView = Xamarin.Forms.PancakeView.PancakeView;
@@ -11,9 +13,21 @@ namespace LANNETRA.Views
         private static readonly Color TileGrey = Color.FromHex("#C6C6C6");
         private static readonly Color BadgeColor = Color.FromHex("#E66000");
 
+        private RefreshView pullToRefresh;
+
         public HomePage()
         {
             InitializeComponent();
+            pullToRefresh.Refreshing += PullToRefresh_Refreshing;
+        }
+
+        /// <summary>
+        /// A pull reloads every data set, as "Aggiorna" in the settings list does.
+        /// </summary>
+        private void PullToRefresh_Refreshing(object sender, EventArgs args)
+        {
+            MainViewModel.GetInstance().ReloadDataLANNETRA();
+            pullToRefresh.IsRefreshing = false;
         }
 
         /// <summary>

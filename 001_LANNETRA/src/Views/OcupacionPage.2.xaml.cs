@@ -5,8 +5,16 @@ namespace LANNETRA.Views
 {
     public partial class OcupacionPage : ContentPage
     {
-        private sealed partial class v
+        private sealed partial class ItemTemplateLoader
         {
+            internal OcupacionPage root;
+
+            /// <summary>
+            /// The parents a row looks in before the application: the page, whose resources merge
+            /// OcupacionPageStyle.
+            /// </summary>
+            private object[] parentValues => new object[] { root };
+
             /// <summary>
             /// Builds one row: a seven-column grid with the date in column 0 and one occupancy
             /// percentage in each of columns 1 to 6. Every cell is a styled PancakeView holding a
@@ -46,13 +54,13 @@ namespace LANNETRA.Views
 				{
 					Xamarin.Forms.PancakeView.PancakeView _PancakeView = new Xamarin.Forms.PancakeView.PancakeView();
 					_PancakeView.SetValue(Grid.ColumnProperty, 0);
-					_PancakeView.Style = (Style)FindStaticResource("StyleButtonYumiCons");
+					_PancakeView.Style = (Xamarin.Forms.Style)FindStaticResource("StyleButtonYumiCons");
 					{
 						Label _Label = new Label();
 						// "dd-MM" shows day and month only, for example 05-03. If the bound value
 						// is not a date, the format does not apply.
 						_Label.SetBinding(Label.TextProperty, new Binding {StringFormat = "{0:dd-MM}", Path = "Data"});
-						_Label.Style = (Style)FindStaticResource("StyleLabelCenter");
+						_Label.Style = (Xamarin.Forms.Style)FindStaticResource("StyleLabelCenter");
 						_PancakeView.SetValue(Xamarin.Forms.ContentView.ContentProperty, _Label);
 					}
 					_Grid.Children.Add(_PancakeView);
@@ -60,14 +68,14 @@ namespace LANNETRA.Views
 				{
 					Xamarin.Forms.PancakeView.PancakeView _PancakeView1 = new Xamarin.Forms.PancakeView.PancakeView();
 					_PancakeView1.SetValue(Grid.ColumnProperty, 1);
-					_PancakeView1.Style = (Style)FindStaticResource("StyleButtonYumiNordDett");
+					_PancakeView1.Style = (Xamarin.Forms.Style)FindStaticResource("StyleButtonYumiNordDett");
 					{
 						Label _Label1 = new Label();
 						// "#.0" keeps one decimal and drops a leading zero: 72.46 shows as 72.5,
 						// 0.5 as .5, and 0 as .0. The decimal separator follows the current
 						// culture.
 						_Label1.SetBinding(Label.TextProperty, new Binding {StringFormat = "{0:#.0}", Path = "N_OccPerc_HO"});
-						_Label1.Style = (Style)FindStaticResource("StyleLabelRight");
+						_Label1.Style = (Xamarin.Forms.Style)FindStaticResource("StyleLabelRight");
 						// Setting the alignment after the style overrides any alignment the style
 						// gives for this label.
 						_Label1.SetValue(Label.HorizontalTextAlignmentProperty, new TextAlignmentConverter().ConvertFromInvariantString("End"));
@@ -78,11 +86,11 @@ namespace LANNETRA.Views
 				{
 					Xamarin.Forms.PancakeView.PancakeView _PancakeView2 = new Xamarin.Forms.PancakeView.PancakeView();
 					_PancakeView2.SetValue(Grid.ColumnProperty, 2);
-					_PancakeView2.Style = (Style)FindStaticResource("StyleButtonYumiNordDett");
+					_PancakeView2.Style = (Xamarin.Forms.Style)FindStaticResource("StyleButtonYumiNordDett");
 					{
 						Label _Label2 = new Label();
 						_Label2.SetBinding(Label.TextProperty, new Binding {StringFormat = "{0:#.0}", Path = "N_OccPerc_MO"});
-						_Label2.Style = (Style)FindStaticResource("StyleLabelRight");
+						_Label2.Style = (Xamarin.Forms.Style)FindStaticResource("StyleLabelRight");
 						_Label2.SetValue(Label.HorizontalTextAlignmentProperty, new TextAlignmentConverter().ConvertFromInvariantString("End"));
 						_PancakeView2.SetValue(Xamarin.Forms.ContentView.ContentProperty, _Label2);
 					}
@@ -91,11 +99,11 @@ namespace LANNETRA.Views
 				{
 					Xamarin.Forms.PancakeView.PancakeView _PancakeView3 = new Xamarin.Forms.PancakeView.PancakeView();
 					_PancakeView3.SetValue(Grid.ColumnProperty, 3);
-					_PancakeView3.Style = (Style)FindStaticResource("StyleButtonYumiNord");
+					_PancakeView3.Style = (Xamarin.Forms.Style)FindStaticResource("StyleButtonYumiNord");
 					{
 						Label _Label3 = new Label();
 						_Label3.SetBinding(Label.TextProperty, new Binding {StringFormat = "{0:#.0}", Path = "N_OccPerc_AL"});
-						_Label3.Style = (Style)FindStaticResource("StyleLabelRight");
+						_Label3.Style = (Xamarin.Forms.Style)FindStaticResource("StyleLabelRight");
 						_Label3.SetValue(Label.HorizontalTextAlignmentProperty, new TextAlignmentConverter().ConvertFromInvariantString("End"));
 						_PancakeView3.SetValue(Xamarin.Forms.ContentView.ContentProperty, _Label3);
 					}
@@ -104,11 +112,11 @@ namespace LANNETRA.Views
 				{
 					Xamarin.Forms.PancakeView.PancakeView _PancakeView4 = new Xamarin.Forms.PancakeView.PancakeView();
 					_PancakeView4.SetValue(Grid.ColumnProperty, 4);
-					_PancakeView4.Style = (Style)FindStaticResource("StyleButtonYumiOvest");
+					_PancakeView4.Style = (Xamarin.Forms.Style)FindStaticResource("StyleButtonYumiOvest");
 					{
 						Label _Label4 = new Label();
 						_Label4.SetBinding(Label.TextProperty, new Binding {StringFormat = "{0:#.0}", Path = "O_OccPerc_AL"});
-						_Label4.Style = (Style)FindStaticResource("StyleLabelRight");
+						_Label4.Style = (Xamarin.Forms.Style)FindStaticResource("StyleLabelRight");
 						_Label4.SetValue(Label.HorizontalTextAlignmentProperty, new TextAlignmentConverter().ConvertFromInvariantString("End"));
 						// Only this area's value gets its own text colour. Because it is set after
 						// the style, it takes precedence over the style's colour. The cast needs
@@ -121,11 +129,11 @@ namespace LANNETRA.Views
 				{
 					Xamarin.Forms.PancakeView.PancakeView _PancakeView5 = new Xamarin.Forms.PancakeView.PancakeView();
 					_PancakeView5.SetValue(Grid.ColumnProperty, 5);
-					_PancakeView5.Style = (Style)FindStaticResource("StyleButtonYumiStadio");
+					_PancakeView5.Style = (Xamarin.Forms.Style)FindStaticResource("StyleButtonYumiStadio");
 					{
 						Label _Label5 = new Label();
 						_Label5.SetBinding(Label.TextProperty, new Binding {StringFormat = "{0:#.0}", Path = "S_OccPerc_AL"});
-						_Label5.Style = (Style)FindStaticResource("StyleLabelRight");
+						_Label5.Style = (Xamarin.Forms.Style)FindStaticResource("StyleLabelRight");
 						_Label5.SetValue(Label.HorizontalTextAlignmentProperty, new TextAlignmentConverter().ConvertFromInvariantString("End"));
 						_PancakeView5.SetValue(Xamarin.Forms.ContentView.ContentProperty, _Label5);
 					}
@@ -135,11 +143,11 @@ namespace LANNETRA.Views
 					Xamarin.Forms.PancakeView.PancakeView _PancakeView6 = new Xamarin.Forms.PancakeView.PancakeView();
 					_PancakeView6.SetValue(Grid.ColumnProperty, 6);
 					// The last area reuses the style of the date cell.
-					_PancakeView6.Style = (Style)FindStaticResource("StyleButtonYumiCons");
+					_PancakeView6.Style = (Xamarin.Forms.Style)FindStaticResource("StyleButtonYumiCons");
 					{
 						Label _Label6 = new Label();
 						_Label6.SetBinding(Label.TextProperty, new Binding {StringFormat = "{0:#.0}", Path = "C_OccPerc_AL"});
-						_Label6.Style = (Style)FindStaticResource("StyleLabelRight");
+						_Label6.Style = (Xamarin.Forms.Style)FindStaticResource("StyleLabelRight");
 						_Label6.SetValue(Label.HorizontalTextAlignmentProperty, new TextAlignmentConverter().ConvertFromInvariantString("End"));
 						_PancakeView6.SetValue(Xamarin.Forms.ContentView.ContentProperty, _Label6);
 					}

@@ -1,6 +1,4 @@
-using LANNETRA.Class;
 using LANNETRA.ViewModels;
-using LANNETRA.Validator;
 using Syncfusion.ListView.XForms;
 using Syncfusion.SfBusyIndicator.XForms;
 using Syncfusion.SfChart.XForms;
@@ -15,6 +13,27 @@ namespace LANNETRA.Views
     /// <seealso cref="Xamarin.Forms.ContentPage" />  
     public partial class OcupacionPage : ContentPage
     {
+        #region Fields
+
+        private StackLayout customNav;
+        private Button backChevron;
+        private Label headerLabel;
+        private Button menuLabel;
+        private RowDefinition row0;
+        private RowDefinition row1;
+        private RowDefinition row2;
+        private RowDefinition row3;
+        private SfChart chartOcupacion;
+        private LineSeries sNord;
+        private LineSeries sOvest;
+        private LineSeries sStadio;
+        private Grid grid1;
+        private Grid grid2;
+        private RefreshView pullToRefresh;
+        private SfListView listView;
+
+        #endregion
+
         #region Public Constructors
 
         /// <summary>  

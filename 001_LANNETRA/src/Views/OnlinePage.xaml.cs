@@ -14,7 +14,7 @@ namespace LANNETRA.Views
         public OnlinePage()
         {
             InitializeComponent();
-            NavigationPage.SetHasNavigationBar(this, false);
+            Xamarin.Forms.NavigationPage.SetHasNavigationBar(this, false);
             var user = MainViewModel.GetInstance().Usuario;
 
             // The sync date is parsed with the es-CL culture and not the device culture, so its
