@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 using LANNETRA.Common.Helpers;
 using LANNETRA.Common.Models;
 using LANNETRA.Common.Models.Local;
-using LANNETRA.Common.Services;
+using LANNETRA.Services;
 using LANNETRA.Droid.Implementations;
 using LANNETRA.Droid.Services;
 using SQLite;
@@ -20,7 +20,7 @@ namespace LANNETRA.Droid
         private DispositivoLocalModel Dispositivo;
         private ImeiService imeiService;
 
-        private string url = "https://ws.example";
+        private string url = "http://localhost:5080";
         private string prefix = "/lannetra/api";
         private string controler = "/lannetra";
 

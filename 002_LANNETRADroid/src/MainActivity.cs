@@ -3,13 +3,11 @@ using Android.Content.PM;
 using Android.Media;
 using Android.OS;
 using Android.Runtime;
-using AndroidX.Core.View;
 using Firebase;
 using Firebase.Iid;
 using Firebase.Messaging;
 using Plugin.CurrentActivity;
 using Plugin.Permissions;
-using Syncfusion.ListView.XForms.Droid;
 using Xamarin.Forms.PancakeView.Droid;
 
 namespace LANNETRA.Droid

@@ -412,17 +412,17 @@ namespace LANNETRA.Droid.FirebaseNotifications
                     // posted.
                     var alertaNotif = await db.GetSettingAlertasNotification();
                     int notificationId = MainActivity.NOTIFICATION_ID;
-                    // The "Ok" action opens Receiver and carries the notification id.
+                    // The "Ok" action is a broadcast to Receiver carrying the notification id.
                     var Confirmar = new Intent(this, typeof(Receiver));
                     Confirmar.PutExtra("notificationId", notificationId);
                     PendingIntent CancelconfirmarIntent;
                     if ((int)Build.VERSION.SdkInt >= 31)
                     {
-                        CancelconfirmarIntent = PendingIntent.GetActivity(this, notificationId, Confirmar, PendingIntentFlags.Mutable);
+                        CancelconfirmarIntent = PendingIntent.GetBroadcast(this, notificationId, Confirmar, PendingIntentFlags.Mutable);
                     }
                     else
                     {
-                        CancelconfirmarIntent = PendingIntent.GetActivity(this, notificationId, Confirmar, PendingIntentFlags.OneShot);
+                        CancelconfirmarIntent = PendingIntent.GetBroadcast(this, notificationId, Confirmar, PendingIntentFlags.OneShot);
                     }
                     var cancel = new NotificationCompat.Action(0, "Ok", CancelconfirmarIntent);
                     // The pattern is a 2000 ms delay, then 2000 ms of vibration.
@@ -589,7 +589,7 @@ namespace LANNETRA.Droid.FirebaseNotifications
             Canvas canvas = new Canvas(output);
 
             Paint paint = new Paint();
-            Rect rect = new Rect(0, 0, sbmp.Width, sbmp.Height);
+            Android.Graphics.Rect rect = new Android.Graphics.Rect(0, 0, sbmp.Width, sbmp.Height);
 
             paint.AntiAlias = true;
             paint.FilterBitmap = true;
