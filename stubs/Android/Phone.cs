@@ -166,6 +166,9 @@ namespace Android
                 }
                 PendingPermissionRequest = null;
                 Xamarin.Forms.Forms.IsInitialized = false;
+                // Plugin.Permissions lives in the app's process: the answers it kept go with it.
+                foreach (Plugin.Permissions.Abstractions.Permission permission in Enum.GetValues(typeof(Plugin.Permissions.Abstractions.Permission)))
+                    Plugin.Permissions.CrossPermissions.Current.SetStatus(permission, Plugin.Permissions.Abstractions.PermissionStatus.Unknown);
             });
         }
 

@@ -41,10 +41,6 @@ namespace LANNETRA.Services
                 //Update Device
                 await UpdateDevice();
 
-                // Permissions are refreshed before the download so the SeguridadOpcionHotel rows
-                // and user levels match what the server will return for this user.
-                await UpdateUser();
-
                 if (MainViewModel.GetInstance().Usuario != null)
                 {
                     if (!string.IsNullOrEmpty(MainViewModel.GetInstance().Usuario.Token))
@@ -61,6 +57,10 @@ namespace LANNETRA.Services
                         }
                     }
                 }
+
+                // Permissions are refreshed before the download so the SeguridadOpcionHotel rows
+                // and user levels match what the server will return for this user.
+                await UpdateUser();
 
                 string UrlAPIService = MainViewModel.GetInstance().UrlAPIService;
                 string UrlPrefix = Application.Current.Resources["UrlPrefix"].ToString();
