@@ -37,8 +37,9 @@ namespace LANNETRA.Droid.FirebaseNotifications
         List<RemoteMessage> pila;
         DB db;
 
-        // This only enqueues the message. When no drain is running, it starts one without awaiting
-        // it, so this callback returns before the refresh finishes.
+        // This enqueues the message and, when no drain is running, drains the queue before it
+        // returns: Android may stop the service once this callback returns, and Firebase hands over
+        // the next message only then, so messages are handled in turn.
         public override void OnMessageReceived(RemoteMessage message)
         {
             Log.Debug(TAG, "From: " + message.From);
@@ -51,8 +52,8 @@ namespace LANNETRA.Droid.FirebaseNotifications
             pila.Add(message);
             if (!working)
             {
-                // The task is not awaited. Errors inside it are handled by its own catch.
-                SendNotification();
+                // Errors inside it are handled by its own catch.
+                SendNotification().Wait();
             }
         }
 
@@ -510,7 +511,7 @@ namespace LANNETRA.Droid.FirebaseNotifications
                 if(body == tipos[0])
                 {
                     // Each name is checked against its page number. Online_Hotel and Online_Motel
-                    // share page 4.
+                    // share page 4, as does "Online", the name ProcesarNotificacion makes of both.
                     acceso = await db.AccesoPage(6);
                 }
                 else
@@ -529,7 +530,7 @@ namespace LANNETRA.Droid.FirebaseNotifications
                     acceso = await db.AccesoPage(5);
                 }
                 else
-                                if (body == tipos[4])
+                                if (body == tipos[4] || body == "Online")
                 {
                     acceso = await db.AccesoPage(4);
                 }
