@@ -337,14 +337,13 @@ namespace LANNETRA.ViewModels
                     }
                 }
 
-                // Fresh lists are assigned here, and SetValue notifies while they are still empty.
-                // The rows are added afterwards without notification, so the explicit
-                // OnPropertyChanged calls near the end are what make bound grids show the filled
-                // rows.
-                this.NordData = new List<ComparacionGridViewModel>();
-                this.OvestData = new List<ComparacionGridViewModel>();
-                this.StadioData = new List<ComparacionGridViewModel>();
-                this.ConsData = new List<ComparacionGridViewModel>();
+                // Fresh lists go into the fields without notification. The rows are added
+                // afterwards, so the explicit OnPropertyChanged calls near the end hand the bound
+                // grids a new, filled list; a grid given the same list again does not rebuild.
+                this.nordData = new List<ComparacionGridViewModel>();
+                this.ovestData = new List<ComparacionGridViewModel>();
+                this.stadioData = new List<ComparacionGridViewModel>();
+                this.consData = new List<ComparacionGridViewModel>();
 
                 // The grid rows must be built before the charts that follow, because the chart
                 // series read NordData[0] (current year) and NordData[1] (previous year) by index.

@@ -1,3 +1,4 @@
+using System;
 using LANNETRA.ViewModels;
 using Syncfusion.ListView.XForms;
 using Syncfusion.SfBusyIndicator.XForms;
@@ -44,11 +45,20 @@ namespace LANNETRA.Views
             // This method builds the whole layout in code and sets the bindings, so everything the
             // page shows depends on it running first.
             InitializeComponent();
-          
+            pullToRefresh.Refreshing += PullToRefresh_Refreshing;
         }
         #endregion
 
         #region Private Methods
+
+        /// <summary>
+        /// A pull fetches the occupancy data again, as the header's refresh button does.
+        /// </summary>
+        private void PullToRefresh_Refreshing(object sender, EventArgs args)
+        {
+            MainViewModel.GetInstance().OcupacionPage.ReloadDataOcupacion();
+            pullToRefresh.IsRefreshing = false;
+        }
 
         /// <summary>
         /// Builds the page layout.
