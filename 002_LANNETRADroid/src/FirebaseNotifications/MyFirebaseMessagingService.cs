@@ -492,7 +492,7 @@ namespace LANNETRA.Droid.FirebaseNotifications
             }
         }
         // Returns the name unchanged if the user may open its page, and an empty string if not.
-        // Any name outside tipos keeps acceso = true and is returned unchanged.
+        // Any name outside tipos except "Online" keeps acceso = true and is returned unchanged.
         async Task<string> GetTypeNotificacion(string body)
         {
             try
