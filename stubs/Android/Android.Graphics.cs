@@ -1,5 +1,5 @@
-// Stand-in for Mono.Android's Android.Graphics: Color, Bitmap (an ARGB pixel buffer), BitmapFactory,
-// Canvas, Paint, Rect and the PorterDuff transfer mode. The stand-in decodes no image files.
+// Stand-in for Mono.Android's Android.Graphics: Color, Bitmap (its size only), BitmapFactory, Canvas,
+// Paint, Rect and the PorterDuff transfer mode. The stand-in decodes no image files and draws nothing.
 using System;
 using System.Globalization;
 using Android.Content.Res;
@@ -33,38 +33,24 @@ namespace Android.Graphics
 
     public class Bitmap : Java.Lang.Object
     {
-        internal readonly int[] Pixels;
-
-        internal Bitmap(int width, int height, int resourceId = 0)
+        internal Bitmap(int width, int height)
         {
             Width = width;
             Height = height;
-            ResourceId = resourceId;
-            Pixels = new int[width * height];
         }
 
         public int Width { get; }
 
         public int Height { get; }
 
-        /// <summary>The drawable resource the bitmap was decoded from, or 0.</summary>
-        public int ResourceId { get; }
-
         public static Bitmap CreateBitmap(int width, int height, Config config)
         {
             return new Bitmap(width, height);
         }
 
-        /// <summary>Scales by taking the nearest source pixel.</summary>
         public static Bitmap CreateScaledBitmap(Bitmap src, int dstWidth, int dstHeight, bool filter)
         {
-            var scaled = new Bitmap(dstWidth, dstHeight);
-            for (int y = 0; y < dstHeight; y++)
-            {
-                for (int x = 0; x < dstWidth; x++)
-                    scaled.Pixels[y * dstWidth + x] = src.Pixels[(y * src.Height / dstHeight) * src.Width + x * src.Width / dstWidth];
-            }
-            return scaled;
+            return new Bitmap(dstWidth, dstHeight);
         }
 
         public sealed class Config : Java.Lang.Object
@@ -79,10 +65,10 @@ namespace Android.Graphics
 
     public static class BitmapFactory
     {
-        /// <summary>The resource's bitmap; without a resource table the stand-in knows it only by its id.</summary>
+        /// <summary>Without a resource table the stand-in gives an empty bitmap.</summary>
         public static Bitmap DecodeResource(Resources res, int id)
         {
-            return new Bitmap(0, 0, id);
+            return new Bitmap(0, 0);
         }
 
         public static Bitmap DecodeByteArray(byte[] data, int offset, int length)
@@ -95,19 +81,7 @@ namespace Android.Graphics
     {
         public Rect(int left, int top, int right, int bottom)
         {
-            Left = left;
-            Top = top;
-            Right = right;
-            Bottom = bottom;
         }
-
-        public int Left { get; }
-
-        public int Top { get; }
-
-        public int Right { get; }
-
-        public int Bottom { get; }
     }
 
     public class Xfermode : Java.Lang.Object
@@ -118,10 +92,7 @@ namespace Android.Graphics
     {
         public PorterDuffXfermode(PorterDuff.Mode mode)
         {
-            Mode = mode;
         }
-
-        public PorterDuff.Mode Mode { get; }
     }
 
     public static class PorterDuff
@@ -142,67 +113,28 @@ namespace Android.Graphics
 
         public Color Color { get; set; }
 
-        public Xfermode Xfermode { get; private set; }
-
         public Xfermode SetXfermode(Xfermode xfermode)
         {
-            Xfermode = xfermode;
             return xfermode;
         }
     }
 
     public class Canvas : Java.Lang.Object
     {
-        readonly Bitmap bitmap;
-
         public Canvas(Bitmap bitmap)
         {
-            this.bitmap = bitmap;
         }
 
         public void DrawARGB(int a, int r, int g, int b)
         {
-            int argb = (a << 24) | (r << 16) | (g << 8) | b;
-            for (int i = 0; i < bitmap.Pixels.Length; i++)
-                bitmap.Pixels[i] = argb;
         }
 
         public void DrawCircle(float cx, float cy, float radius, Paint paint)
         {
-            for (int y = 0; y < bitmap.Height; y++)
-            {
-                for (int x = 0; x < bitmap.Width; x++)
-                {
-                    float dx = x + 0.5f - cx, dy = y + 0.5f - cy;
-                    if (dx * dx + dy * dy <= radius * radius)
-                        bitmap.Pixels[y * bitmap.Width + x] = paint.Color;
-                }
-            }
         }
 
-        /// <summary>Copies src into dst scaled; with SrcIn the source shows only where the canvas is painted.</summary>
         public void DrawBitmap(Bitmap bitmap, Rect src, Rect dst, Paint paint)
         {
-            bool srcIn = (paint?.Xfermode as PorterDuffXfermode)?.Mode == PorterDuff.Mode.SrcIn;
-            int width = dst.Right - dst.Left, height = dst.Bottom - dst.Top;
-            for (int y = 0; y < height; y++)
-            {
-                for (int x = 0; x < width; x++)
-                {
-                    int tx = dst.Left + x, ty = dst.Top + y;
-                    if (tx < 0 || ty < 0 || tx >= this.bitmap.Width || ty >= this.bitmap.Height)
-                        continue;
-                    int sx = src.Left + x * (src.Right - src.Left) / width, sy = src.Top + y * (src.Bottom - src.Top) / height;
-                    int source = bitmap.Pixels[sy * bitmap.Width + sx];
-                    int target = ty * this.bitmap.Width + tx;
-                    if (srcIn)
-                    {
-                        int alpha = ((source >> 24) & 0xFF) * ((this.bitmap.Pixels[target] >> 24) & 0xFF) / 255;
-                        source = (alpha << 24) | (source & 0xFFFFFF);
-                    }
-                    this.bitmap.Pixels[target] = source;
-                }
-            }
         }
     }
 }

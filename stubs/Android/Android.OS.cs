@@ -128,10 +128,9 @@ namespace Android.Util
 {
     public static class Log
     {
-        /// <summary>Writes a debug line to the phone's log (Phone.Logged).</summary>
+        /// <summary>The phone keeps no log.</summary>
         public static int Debug(string tag, string msg)
         {
-            Phone.Log("D/" + tag + ": " + msg);
             return 0;
         }
     }

@@ -61,8 +61,6 @@ namespace Android
 
         // ---- The UI thread ----
 
-        public static SynchronizationContext MainContext => looper;
-
         public static bool IsMainThread => looper.IsCurrent;
 
         /// <summary>Queues work on the UI thread.</summary>
@@ -83,12 +81,6 @@ namespace Android
 
         /// <summary>An exception that escaped the UI thread's work (on Android the app would stop).</summary>
         public static event Action<Exception> Crashed;
-
-        /// <summary>Logcat lines written by Android.Util.Log.</summary>
-        public static event Action<string> Logged;
-
-        /// <summary>A URI the app asked the system to open (Device.OpenUri).</summary>
-        public static event Action<Uri> UriOpened;
 
         // ---- Installing and starting the app ----
 
@@ -123,8 +115,6 @@ namespace Android
         }
 
         public static event Action<Activity> ActivityStarted;
-
-        public static event Action<Activity> ActivityFinished;
 
         /// <summary>
         /// The back key: denies the open permission dialog or closes the open alert, else goes to the
@@ -185,23 +175,11 @@ namespace Android
             get { lock (gate) return pagesOnScreen.ToList(); }
         }
 
-        /// <summary>Raised on the UI thread when the pages on screen change.</summary>
-        public static event Action ScreenChanged;
-
         /// <summary>The alert on top, or null.</summary>
         public static PhoneAlert Alert
         {
             get { lock (gate) return alerts.LastOrDefault(); }
         }
-
-        public static IReadOnlyList<PhoneAlert> Alerts
-        {
-            get { lock (gate) return alerts.ToList(); }
-        }
-
-        public static event Action<PhoneAlert> AlertShown;
-
-        public static event Action<PhoneAlert> AlertClosed;
 
         // ---- Runtime permissions ----
 
@@ -239,10 +217,6 @@ namespace Android
         {
             get { lock (gate) return channels.ToList(); }
         }
-
-        public static event Action<Notification> NotificationPosted;
-
-        public static event Action<Notification> NotificationCancelled;
 
         /// <summary>Taps a posted notification: sends its content intent, and removes it if it auto-cancels.</summary>
         public static void TapNotification(int id)
@@ -348,10 +322,6 @@ namespace Android
             }
         }
 
-        internal static void Log(string line) => Logged?.Invoke(line);
-
-        internal static void OpenUri(Uri uri) => UriOpened?.Invoke(uri);
-
         internal static void OnIdle() => Idle?.Invoke();
 
         internal static void OnCrash(Exception ex)
@@ -388,12 +358,8 @@ namespace Android
 
         internal static void FinishActivity(Activity activity)
         {
-            bool removed;
             lock (gate)
-                removed = activities.Remove(activity);
-            if (!removed)
-                return;
-            ActivityFinished?.Invoke(activity);
+                activities.Remove(activity);
             if (activity == screenOwner)
                 ShowApplication(null, null);
         }
@@ -441,36 +407,27 @@ namespace Android
 
         internal static void PostNotification(int id, Notification notification)
         {
+            // Without POST_NOTIFICATIONS the system drops the notification.
             if (!IsGranted(Manifest.Permission.PostNotifications))
-            {
-                Log("E/NotificationService: Suppressing notification " + id + ": POST_NOTIFICATIONS is not granted");
                 return;
-            }
             notification.Id = id;
             lock (gate)
             {
                 notifications.RemoveAll(n => n.Id == id);
                 notifications.Add(notification);
             }
-            NotificationPosted?.Invoke(notification);
         }
 
         internal static void CancelNotification(int id)
         {
-            Notification notification;
             lock (gate)
-            {
-                notification = notifications.FirstOrDefault(n => n.Id == id);
-                notifications.Remove(notification);
-            }
-            if (notification != null)
-                NotificationCancelled?.Invoke(notification);
+                notifications.RemoveAll(n => n.Id == id);
         }
 
         internal static void CancelAllNotifications()
         {
-            foreach (var notification in Notifications)
-                CancelNotification(notification.Id);
+            lock (gate)
+                notifications.Clear();
         }
 
         internal static void SubscribeToTopic(string topic)
@@ -489,17 +446,13 @@ namespace Android
                 var alert = new PhoneAlert(arguments);
                 lock (gate)
                     alerts.Add(alert);
-                AlertShown?.Invoke(alert);
             });
         }
 
         internal static void OnAlertClosed(PhoneAlert alert)
         {
-            bool removed;
             lock (gate)
-                removed = alerts.Remove(alert);
-            if (removed)
-                AlertClosed?.Invoke(alert);
+                alerts.Remove(alert);
         }
 
         /// <summary>Puts an activity's Forms application on screen (null takes it off).</summary>
@@ -542,7 +495,6 @@ namespace Android
                 EnablePlatform(page);
                 page.SendAppearing();
             }
-            ScreenChanged?.Invoke();
         }
 
         static void OnDescendantAdded(object sender, Xamarin.Forms.ElementEventArgs e) => EnablePlatform(e.Element);

@@ -107,7 +107,10 @@ namespace Xamarin.Forms
 
             public IIsolatedStorageFile GetUserStoreForApplication() => new FilesStorage(Phone.FilesDirectory);
 
-            public void OpenUriAction(Uri uri) => Phone.OpenUri(uri);
+            /// <summary>The phone has no other app to open a URI in.</summary>
+            public void OpenUriAction(Uri uri)
+            {
+            }
 
             /// <summary>Runs the callback on the UI thread after each interval while it returns true.</summary>
             public void StartTimer(TimeSpan interval, Func<bool> callback)
