@@ -29,13 +29,16 @@ namespace LANNETRA.Common.Extensions
         {
             byte[] Original = Encoding.Unicode.GetBytes(Context);
             MemoryStream MS = new MemoryStream();
-            TripleDES cryp = Extensions.StringExtensions.CrearDES(contrasegnia);
-            CryptoStream CSEncriptado = new CryptoStream(MS, cryp.CreateEncryptor(), CryptoStreamMode.Write);
-            CSEncriptado.Write(Original, 0, Original.Length);
-            CSEncriptado.FlushFinalBlock();
-            byte[] encripBytes = MS.ToArray();
-            string encript = System.Convert.ToBase64String(encripBytes);
-            return encript;
+            using (TripleDES cryp = Extensions.StringExtensions.CrearDES(contrasegnia))
+            using (ICryptoTransform encriptador = cryp.CreateEncryptor())
+            using (CryptoStream CSEncriptado = new CryptoStream(MS, encriptador, CryptoStreamMode.Write))
+            {
+                CSEncriptado.Write(Original, 0, Original.Length);
+                CSEncriptado.FlushFinalBlock();
+                byte[] encripBytes = MS.ToArray();
+                string encript = System.Convert.ToBase64String(encripBytes);
+                return encript;
+            }
         }
         public static string DesencriptarCadenaDeCaracteres(this string Context, string contrasegnia)
         {
@@ -43,13 +46,16 @@ namespace LANNETRA.Common.Extensions
             {
                 byte[] Encriptado = System.Convert.FromBase64String(Context);
                 MemoryStream MS = new MemoryStream();
-                TripleDES cryp = Extensions.StringExtensions.CrearDES(contrasegnia);
-                CryptoStream cs = new CryptoStream(MS, cryp.CreateDecryptor(), CryptoStreamMode.Write);
-                cs.Write(Encriptado, 0, Encriptado.Length);
-                cs.FlushFinalBlock();
-                byte[] original = MS.ToArray();
-                string desencript = ASCIIEncoding.Unicode.GetString(original);
-                return desencript;
+                using (TripleDES cryp = Extensions.StringExtensions.CrearDES(contrasegnia))
+                using (ICryptoTransform desencriptador = cryp.CreateDecryptor())
+                using (CryptoStream cs = new CryptoStream(MS, desencriptador, CryptoStreamMode.Write))
+                {
+                    cs.Write(Encriptado, 0, Encriptado.Length);
+                    cs.FlushFinalBlock();
+                    byte[] original = MS.ToArray();
+                    string desencript = ASCIIEncoding.Unicode.GetString(original);
+                    return desencript;
+                }
             }
             catch
             {
@@ -65,12 +71,14 @@ namespace LANNETRA.Common.Extensions
         /// <returns>Triple DES TripleDESCryptoServiceProvider</returns>
         public static TripleDES CrearDES(string clave)
         {
-            MD5CryptoServiceProvider MD5 = new MD5CryptoServiceProvider();
-
-            TripleDESCryptoServiceProvider adminDES = new TripleDESCryptoServiceProvider
+            TripleDESCryptoServiceProvider adminDES;
+            using (MD5CryptoServiceProvider MD5 = new MD5CryptoServiceProvider())
             {
-                Key = MD5.ComputeHash(ASCIIEncoding.Unicode.GetBytes(clave))
-            };
+                adminDES = new TripleDESCryptoServiceProvider
+                {
+                    Key = MD5.ComputeHash(ASCIIEncoding.Unicode.GetBytes(clave))
+                };
+            }
             int BlockSize = adminDES.BlockSize;
 
             adminDES.IV = new byte[BlockSize / 8];

@@ -40,8 +40,8 @@ namespace LANNETRA.Common.Helpers
                 {
                     //  Get the matching property in the destination object
                     PropertyInfo targetObj = targetType.GetProperty(p.Name);
-                    //  If there is none, skip
-                    if (targetObj == null)
+                    //  If there is none, it is not writable or it is of another type, skip
+                    if (targetObj == null || !targetObj.CanWrite || !targetObj.PropertyType.IsAssignableFrom(p.PropertyType))
                         continue;
 
                     //  Set the value in the destination
