@@ -16,19 +16,24 @@ namespace LANNETRA.Tests
         }
 
         // Marco's rights on Fatturato (option 1) per hotel: Cons only with all three, a hotel
-        // without the right stays empty, and without any the tile is disabled.
+        // without the right, or without a rights row (null), stays empty, and without any the tile
+        // is disabled.
         [Theory]
         [InlineData(false, false, true, "Prod. Totale  3,500\n")]
         [InlineData(true, false, true, "Prod. Totale  1,500  3,500\n")]
+        [InlineData(null, false, true, "Prod. Totale  3,500\n")]
         [InlineData(false, false, false, "<DayFatturato> (disabled)")]
-        public void FatturatoShowsTheHotelsOfTheUsersRights(bool nord, bool ovest, bool stadio, string expected)
+        public void FatturatoShowsTheHotelsOfTheUsersRights(bool? nord, bool ovest, bool stadio, string expected)
         {
             var rights = new[] { nord, ovest, stadio };
             Server.Edit(data =>
             {
-                foreach (var row in data["SeguridadOpcionHotel"].Where(r => (int)r["SOH_OPCION"] == 1))
+                foreach (var row in data["SeguridadOpcionHotel"].Where(r => (int)r["SOH_OPCION"] == 1).ToList())
                 {
-                    row["SOH_ACCESO"] = rights[(int)row["SOH_HOTEL"] - 1];
+                    if (rights[(int)row["SOH_HOTEL"] - 1] == null)
+                        row.Remove();
+                    else
+                        row["SOH_ACCESO"] = rights[(int)row["SOH_HOTEL"] - 1];
                 }
             });
             Rows("DayFatt",
@@ -39,7 +44,7 @@ namespace LANNETRA.Tests
 
             string screen = Home();
 
-            if (rights.Any(r => r))
+            if (rights.Any(r => r == true))
             {
                 screen = Open("DayFatturato", "FacturadoPage");
             }
@@ -89,7 +94,7 @@ namespace LANNETRA.Tests
         }
 
         // Disponibilità never goes before the current month: its back arrow is disabled there and a
-        // past month picked is not shown; a month without rows shows an empty grid.
+        // past month picked is not shown, nor stepped from; a month without rows shows an empty grid.
         [Fact]
         public void DisponibilitaStaysFromTheCurrentMonthOn()
         {
@@ -109,9 +114,35 @@ namespace LANNETRA.Tests
             Assert.Contains("TOT\n" + SyncDate(empty), empty);
             if (today.Month > 1)
             {
-                Type("tap " + Title(today.AddMonths(2)), "pick " + Title(today.AddMonths(-1)).Substring(0, 3) + " " + today.Year);
+                Type("tap " + Title(today.AddMonths(2)), "pick " + CultureInfo.CurrentCulture.DateTimeFormat.GetAbbreviatedMonthName(today.AddMonths(-1).Month) + " " + today.Year);
                 Thread.Sleep(1500);
                 Assert.Contains(later, Phone.Screen);
+                Type("tap \\uf054");
+                WaitFor("[" + Title(today.AddMonths(3)) + "]");
+            }
+        }
+
+        // The month picker shows the culture's abbreviations: the French juin and juillet share
+        // their first three letters, and the Japanese month names are shorter than three.
+        [Theory]
+        [InlineData("fr-FR", "juil.", "juillet")]
+        [InlineData("ja-JP", "7月", "7月")]
+        public void DisponibilitaPicksAMonthInTheCultureOfThePhone(string culture, string picked, string shown)
+        {
+            int year = DateTime.Today.Year + 1;
+            CultureInfo.DefaultThreadCurrentCulture = new CultureInfo(culture);
+            try
+            {
+                Home();
+                Open("Disponibilita", "DisponibilidadPage");
+
+                Type("tap " + Title(DateTime.Today), "pick " + picked + " " + year);
+
+                WaitFor("[" + shown + " - " + year + "]");
+            }
+            finally
+            {
+                CultureInfo.DefaultThreadCurrentCulture = null;
             }
         }
 

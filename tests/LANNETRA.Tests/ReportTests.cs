@@ -163,6 +163,8 @@ namespace LANNETRA.Tests
             Type("refresh");
             WaitFor("[" + MonthTitle(today) + "]");
             WaitFor(today.ToString("dd") + "  3  31  1  32  0  1  36\n");
+            Type("tap \\uf054");
+            WaitFor("[" + MonthTitle(next) + "]");
         }
 
         [Fact]
@@ -228,9 +230,14 @@ namespace LANNETRA.Tests
             Assert.Contains("\\uf062", page);
             Type("tap OVEST");
             WaitFor("\\uf063");
-            Server.Edit(data => data["CompAnnoPrec"][0]["ProdTot_AnnoNow"] = 3100);
+            Server.Edit(data =>
+            {
+                data["CompAnnoPrec"][0]["ProdTot_AnnoNow"] = 3100;
+                data["CompAnnoPrec"][0]["Data"] = Day(0);
+            });
             Type("tap CONS", "refresh");
-            WaitFor(year + "  3,100  1,500");
+            WaitFor(DateTime.Today.Year + "  3,100  1,500");
+            WaitFor("Comparazione al " + DateTime.Today.ToString("dd/MM/yyyy"));
         }
 
         [Fact]
@@ -268,7 +275,7 @@ namespace LANNETRA.Tests
 
         static string MonthName(DateTime month)
         {
-            return CultureInfo.CurrentCulture.DateTimeFormat.GetMonthName(month.Month).Substring(0, 3);
+            return CultureInfo.CurrentCulture.DateTimeFormat.GetAbbreviatedMonthName(month.Month);
         }
 
         static string At(int hour, int minute)

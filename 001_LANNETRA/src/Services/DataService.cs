@@ -136,14 +136,14 @@ namespace LANNETRA.Services
 
         /// <summary>
         /// Looks up the single row for this page and hotel pair and returns its flag. The first
-        /// match wins if the pair appears more than once.
+        /// match wins if the pair appears more than once; a pair with no row has no access.
         /// </summary>
         public async Task<bool> AccesoHotelPage(int Page, int Hotel)
         {
             try
             {
                 var item = await connectionDB.Table<SeguridadOpcionHotelLocalModel>().Where(w => w.SOH_OPCION == Page && w.SOH_HOTEL == Hotel).FirstOrDefaultAsync();
-                return item.SOH_ACCESO;
+                return item != null && item.SOH_ACCESO;
             }
             catch (Exception ex)
             {

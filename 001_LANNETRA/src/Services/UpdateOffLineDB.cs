@@ -319,18 +319,14 @@ namespace LANNETRA.Services
                                                 "\nPer abilitarlo INVIA il codice all'amministratore");
                 }
                 var data = (DispositivoLocalModel)response.Result;
-                // The Activo check runs only when a record came back. A success response with no
-                // record skips this check.
-                if (data != null)
+                // A success response with no record counts as a device that is not enabled.
+                if (data == null || !data.Activo)
                 {
-                    if (!data.Activo)
-                    {
-                        // Same message as above, for a device the server knows but has marked
-                        // inactive.
-                        throw new Exception("Il dispositivo non è abilitato!" +
-                                                "\nCodice Attivazione: " + idDevice +
-                                                "\nPer abilitarlo INVIA il codice all'amministratore");
-                    }
+                    // Same message as above, for a device the server knows but has marked
+                    // inactive, or does not return.
+                    throw new Exception("Il dispositivo non è abilitato!" +
+                                            "\nCodice Attivazione: " + idDevice +
+                                            "\nPer abilitarlo INVIA il codice all'amministratore");
                 }
 
                 MainViewModel.GetInstance().Dispositivo = data;

@@ -155,10 +155,33 @@ namespace LANNETRA.ViewModels
             set { SetValue(ref this.arrowCons, value); }
         }
 
-        public string TituloCons { get; set; }
-        public string TituloNord { get; set; }
-        public string TituloOvest { get; set; }
-        public string TituloStadio { get; set; }
+        private string tituloCons;
+        public string TituloCons
+        {
+            get { return this.tituloCons; }
+            set { SetValue(ref this.tituloCons, value); }
+        }
+
+        private string tituloNord;
+        public string TituloNord
+        {
+            get { return this.tituloNord; }
+            set { SetValue(ref this.tituloNord, value); }
+        }
+
+        private string tituloOvest;
+        public string TituloOvest
+        {
+            get { return this.tituloOvest; }
+            set { SetValue(ref this.tituloOvest, value); }
+        }
+
+        private string tituloStadio;
+        public string TituloStadio
+        {
+            get { return this.tituloStadio; }
+            set { SetValue(ref this.tituloStadio, value); }
+        }
         #endregion
         #region Constructor
         public ComparacionPageViewModel()

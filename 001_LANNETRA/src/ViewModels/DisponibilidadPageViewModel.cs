@@ -125,7 +125,7 @@ namespace LANNETRA.ViewModels
         public ObservableCollection<object> SourceDatePicker { get; set; }
         /// <summary>
         /// Setting the picker selection also updates SelectMes and Annio from its two items: index
-        /// 0 is the three-letter month name, index 1 the year as a string.
+        /// 0 is the abbreviated month name, index 1 the year as a string.
         /// </summary>
         public ObservableCollection<object> SelectedDatePicker
         {
@@ -289,6 +289,8 @@ namespace LANNETRA.ViewModels
                 {
                     return;
                 }
+                // The month shown is the one the previous and next buttons step from.
+                FechaConsulta = fechaConsulta;
 
                 IsRunning = true;
                 IsEnabledButtonPrev = true;
@@ -509,7 +511,7 @@ namespace LANNETRA.ViewModels
 
         #region METODO Carga de DateTimePicker
         /// <summary>
-        /// Builds the two picker columns: three-letter month names from the current culture and
+        /// Builds the two picker columns: abbreviated month names from the current culture and
         /// years from now up to 2049. It finishes by selecting today, which also sets SelectMes and
         /// Annio.
         /// </summary>
@@ -523,14 +525,14 @@ namespace LANNETRA.ViewModels
             Meses = new List<Mes>();
             for (int m = 1; m < 13; m++)
             {
-                // Guards against two month names sharing the same first three letters in some
-                // cultures. Month and Meses still get an entry for each of the 12 months.
-                if (!Months.ContainsKey(CultureInfo.CurrentCulture.DateTimeFormat.GetMonthName(m).Substring(0, 3)))
+                // Guards against two month names sharing the same abbreviation in some cultures.
+                // Month and Meses still get an entry for each of the 12 months.
+                if (!Months.ContainsKey(CultureInfo.CurrentCulture.DateTimeFormat.GetAbbreviatedMonthName(m)))
                 {
-                    Months.Add(CultureInfo.CurrentCulture.DateTimeFormat.GetMonthName(m).Substring(0, 3), CultureInfo.CurrentCulture.DateTimeFormat.GetMonthName(m));
+                    Months.Add(CultureInfo.CurrentCulture.DateTimeFormat.GetAbbreviatedMonthName(m), CultureInfo.CurrentCulture.DateTimeFormat.GetMonthName(m));
                 }
 
-                var mes = CultureInfo.CurrentCulture.DateTimeFormat.GetMonthName(m).Substring(0, 3);
+                var mes = CultureInfo.CurrentCulture.DateTimeFormat.GetAbbreviatedMonthName(m);
                 Month.Add(mes);
                 Meses.Add(new Mes() { NumeroMes = m, NombreMes = mes });
             }
@@ -557,7 +559,7 @@ namespace LANNETRA.ViewModels
         void SeleccionaFechaActual()
         {
             var nuevafecha = new ObservableCollection<object>();
-            nuevafecha.Add(CultureInfo.CurrentCulture.DateTimeFormat.GetMonthName(DateTime.Now.Date.Month).Substring(0, 3));
+            nuevafecha.Add(CultureInfo.CurrentCulture.DateTimeFormat.GetAbbreviatedMonthName(DateTime.Now.Date.Month));
             nuevafecha.Add(DateTime.Now.Date.Year.ToString());
 
             SelectedDatePicker = nuevafecha;
@@ -592,8 +594,7 @@ namespace LANNETRA.ViewModels
         /// </summary>
         public async void ConsulaMesSeleccionado()
         {
-            FechaConsulta = new DateTime(Annio, SelectMes.NumeroMes, 1);
-            await ConsultaDisponibilidadAsync(FechaConsulta);
+            await ConsultaDisponibilidadAsync(new DateTime(Annio, SelectMes.NumeroMes, 1));
         }
 
         public class Mes

@@ -298,18 +298,18 @@ namespace LANNETRA.ViewModels
             GridFactLoc.Add(new DayFattGridViewModel
             {
                 Nombre = "Gruppi",
-                TotalNord = DayFacNord?.Prod_G.GetValueOrDefault().ToString("n0"),
-                TotalOvest = DayFacOvest?.Prod_G.GetValueOrDefault().ToString("n0"),
-                TotalStadio = DayFacStadio?.Prod_G.GetValueOrDefault().ToString("n0"),
-                TotalConsolidado = DayFacCons?.Prod_G.GetValueOrDefault().ToString("n0")
+                TotalNord = DayFacNord?.Prod_G?.ToString("n0"),
+                TotalOvest = DayFacOvest?.Prod_G?.ToString("n0"),
+                TotalStadio = DayFacStadio?.Prod_G?.ToString("n0"),
+                TotalConsolidado = DayFacCons?.Prod_G?.ToString("n0")
             });
             GridFactLoc.Add(new DayFattGridViewModel
             {
                 Nombre = "Meeting",
-                TotalNord = DayFacNord?.Prod_R.GetValueOrDefault().ToString("n0"),
-                TotalOvest = DayFacOvest?.Prod_R.GetValueOrDefault().ToString("n0"),
-                TotalStadio = DayFacStadio?.Prod_R.GetValueOrDefault().ToString("n0"),
-                TotalConsolidado = DayFacCons?.Prod_R.GetValueOrDefault().ToString("n0")
+                TotalNord = DayFacNord?.Prod_R?.ToString("n0"),
+                TotalOvest = DayFacOvest?.Prod_R?.ToString("n0"),
+                TotalStadio = DayFacStadio?.Prod_R?.ToString("n0"),
+                TotalConsolidado = DayFacCons?.Prod_R?.ToString("n0")
             });
             GridFactLoc.Add(new DayFattGridViewModel
             {

@@ -491,18 +491,14 @@ namespace LANNETRA.ViewModels
                 }
 
                 DispositivoLocalModel data = (DispositivoLocalModel)response.Result;
-                if (data != null)
+                // An inactive device is an error, and so is a success response with no record.
+                if (data == null || !data.Activo)
                 {
-                    // An inactive device is an error; a null result skips this check and fails on
-                    // the dereference below.
-                    if (!data.Activo)
-                    {
-                        await Task.Delay(1000);
-                        IsEnabledReintentar = true;
-                        IsVisibleReintentar = true;
-                        IsRunning = false;
-                        throw new Exception("Il dispositivo non è attivo.");
-                    }
+                    await Task.Delay(1000);
+                    IsEnabledReintentar = true;
+                    IsVisibleReintentar = true;
+                    IsRunning = false;
+                    throw new Exception("Il dispositivo non è attivo.");
                 }
 
                 MainViewModel.GetInstance().Dispositivo = data;

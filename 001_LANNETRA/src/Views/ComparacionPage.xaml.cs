@@ -2,8 +2,10 @@
 #pragma warning disable CS0114 // novo membro oculta um membro existente herdado; palavra-chave new ausente
 
 using System;
+using System.ComponentModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using LANNETRA.Helpers;
 using LANNETRA.ViewModels;
 using Color = Xamarin.Forms.Color;
 using Syncfusion.XForms.TabView;
@@ -21,16 +23,41 @@ namespace LANNETRA.Views
 
             var homeViewModel = MainViewModel.GetInstance().Usuario;
             this.headerLabel.Text = MainViewModel.GetInstance().ComparacionPage.TituloCons;
-            // The constructor waits here so the starting tab and title are chosen before the
-            // constructor returns.
-            Task.Run(async () => await this.SetFirstTabAsync()).Wait();
+            // The starting tab and title are chosen on the UI thread once the access checks
+            // return; the constructor does not wait for them.
+            this.SetFirstTab();
 
             //Configurando refreshnig
             pullToRefreshCONS.Refreshing += PullToRefresh_Refreshing;
             pullToRefreshNORD.Refreshing += PullToRefresh_Refreshing;
             pullToRefreshOVEST.Refreshing += PullToRefresh_Refreshing;
             pullToRefreshSTADIO.Refreshing += PullToRefresh_Refreshing;
+            // A load that sets the titles later, or a refresh, updates the selected tab's title.
+            MainViewModel.GetInstance().ComparacionPage.PropertyChanged += ComparacionPage_PropertyChanged;
 
+        }
+
+        private void ComparacionPage_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            var viewModel = (ComparacionPageViewModel)sender;
+            // Tab indexes 0 to 3 are CONS, NORD, OVEST and STADIO.
+            string[] titulos = { viewModel.TituloCons, viewModel.TituloNord, viewModel.TituloOvest, viewModel.TituloStadio };
+            if (e.PropertyName.StartsWith("Titulo"))
+            {
+                this.headerLabel.Text = titulos[this.tabComparacion.SelectedIndex];
+            }
+        }
+
+        private async void SetFirstTab()
+        {
+            try
+            {
+                await this.SetFirstTabAsync();
+            }
+            catch (Exception ex)
+            {
+                MessageException.Show(ex);
+            }
         }
 
         private async Task SetFirstTabAsync()
@@ -66,21 +93,21 @@ namespace LANNETRA.Views
                         this.headerLabel.Text = MainViewModel.GetInstance().ComparacionPage.TituloNord;
                     }
                 }
-                // Exactly one bar is whitened. It is chosen by the title of the tab at index 0,
+                // Exactly one bar is whitened. It is chosen by the title of the selected tab,
                 // compared by exact upper-case string.
-                if(this.tabComparacion.Items[0].Title == "NORD")
+                if(this.tabComparacion.Items[this.tabComparacion.SelectedIndex].Title == "NORD")
                 {
                     this.bxvNord.BackgroundColor = Color.White;
                 }
-                if (this.tabComparacion.Items[0].Title == "OVEST")
+                if (this.tabComparacion.Items[this.tabComparacion.SelectedIndex].Title == "OVEST")
                 {
                     this.bxvOvest.BackgroundColor = Color.White;
                 }
-                if (this.tabComparacion.Items[0].Title == "STADIO")
+                if (this.tabComparacion.Items[this.tabComparacion.SelectedIndex].Title == "STADIO")
                 {
                     this.bxvStadio.BackgroundColor = Color.White;
                 }
-                if (this.tabComparacion.Items[0].Title == "CONS")
+                if (this.tabComparacion.Items[this.tabComparacion.SelectedIndex].Title == "CONS")
                 {
                     this.bxvCons.BackgroundColor = Color.White;
                 }

@@ -35,10 +35,22 @@ namespace LANNETRA.Views
             pullToRefreshOvest.Refreshing += PullToRefresh_Refreshing;
             pullToRefreshStadio.Refreshing += PullToRefresh_Refreshing;
 
-            // Blocks the constructor until the access checks finish, so the starting tab is
-            // already chosen before the page is shown.
-            Task.Run(() => SetFirstTabAsync()).Wait();
+            // The starting tab is chosen on the UI thread once the access checks return; the
+            // constructor does not wait for them.
+            SetFirstTab();
 
+        }
+
+        private async void SetFirstTab()
+        {
+            try
+            {
+                await SetFirstTabAsync();
+            }
+            catch (Exception ex)
+            {
+                MessageException.Show(ex);
+            }
         }
 
         private async Task SetFirstTabAsync()
