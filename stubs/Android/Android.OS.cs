@@ -133,6 +133,11 @@ namespace Android.Util
         {
             return 0;
         }
+
+        public static int Error(string tag, string msg)
+        {
+            return 0;
+        }
     }
 }
 

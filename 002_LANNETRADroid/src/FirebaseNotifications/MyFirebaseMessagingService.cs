@@ -70,14 +70,15 @@ namespace LANNETRA.Droid.FirebaseNotifications
             }
             PendingIntent pendingIntent;
             // From API 31, a PendingIntent must state its mutability. Older versions use OneShot,
-            // so the intent fires at most once.
+            // so the intent fires at most once. UpdateCurrent replaces the extras of one kept from
+            // an earlier notification.
             if ((int)Build.VERSION.SdkInt >= 31)
             {
-                pendingIntent = PendingIntent.GetActivity(this, MainActivity.NOTIFICATION_ID, intent, PendingIntentFlags.Mutable);
+                pendingIntent = PendingIntent.GetActivity(this, MainActivity.NOTIFICATION_ID, intent, PendingIntentFlags.Mutable | PendingIntentFlags.UpdateCurrent);
             }
             else
             {
-                pendingIntent = PendingIntent.GetActivity(this, MainActivity.NOTIFICATION_ID, intent, PendingIntentFlags.OneShot);
+                pendingIntent = PendingIntent.GetActivity(this, MainActivity.NOTIFICATION_ID, intent, PendingIntentFlags.OneShot | PendingIntentFlags.UpdateCurrent);
             }
             var notificationBuilder = new NotificationCompat.Builder(this, "my_notification_channel")
                 .SetSmallIcon(2131492864)
@@ -458,12 +459,13 @@ namespace LANNETRA.Droid.FirebaseNotifications
                     if ((int)Build.VERSION.SdkInt >= 31)
                     {
                         // All three PendingIntents in this method use the same version rule as the
-                        // plain SendNotification.
-                        pendingIntentCentral = PendingIntent.GetActivity(this, MainActivity.NOTIFICATION_ID, intent, PendingIntentFlags.Mutable);
+                        // plain SendNotification. UpdateCurrent gives a PendingIntent kept from an
+                        // earlier notification this message's extras.
+                        pendingIntentCentral = PendingIntent.GetActivity(this, MainActivity.NOTIFICATION_ID, intent, PendingIntentFlags.Mutable | PendingIntentFlags.UpdateCurrent);
                     }
                     else
                     {
-                        pendingIntentCentral = PendingIntent.GetActivity(this, MainActivity.NOTIFICATION_ID, intent, PendingIntentFlags.OneShot);
+                        pendingIntentCentral = PendingIntent.GetActivity(this, MainActivity.NOTIFICATION_ID, intent, PendingIntentFlags.OneShot | PendingIntentFlags.UpdateCurrent);
                     }
                     var notificationBuilder = new NotificationCompat.Builder(this, "my_notification_channel")
                     .AddAction(cancel)
@@ -489,6 +491,7 @@ namespace LANNETRA.Droid.FirebaseNotifications
             }
             catch (Exception ex)
             {
+                Log.Error(TAG, ex.ToString());
             }
         }
         // Returns the name unchanged if the user may open its page, and an empty string if not.
