@@ -39,11 +39,11 @@ namespace LANNETRA.Views
 
         private void ComparacionPage_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            var viewModel = (ComparacionPageViewModel)sender;
-            // Tab indexes 0 to 3 are CONS, NORD, OVEST and STADIO.
-            string[] titulos = { viewModel.TituloCons, viewModel.TituloNord, viewModel.TituloOvest, viewModel.TituloStadio };
             if (e.PropertyName.StartsWith("Titulo"))
             {
+                var viewModel = (ComparacionPageViewModel)sender;
+                // Tab indexes 0 to 3 are CONS, NORD, OVEST and STADIO.
+                string[] titulos = { viewModel.TituloCons, viewModel.TituloNord, viewModel.TituloOvest, viewModel.TituloStadio };
                 this.headerLabel.Text = titulos[this.tabComparacion.SelectedIndex];
             }
         }
