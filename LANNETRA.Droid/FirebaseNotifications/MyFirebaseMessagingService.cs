@@ -17,6 +17,7 @@ using Xamarin.Forms;
 using LANNETRA.Droid;
 using LANNETRA.Services;
 using LANNETRA.Helpers;
+using LANNETRA.Common.Helpers;
 
 namespace LANNETRA.Droid.FirebaseNotifications
 {
@@ -80,14 +81,14 @@ namespace LANNETRA.Droid.FirebaseNotifications
             {
                 pendingIntent = PendingIntent.GetActivity(this, MainActivity.NOTIFICATION_ID, intent, PendingIntentFlags.OneShot | PendingIntentFlags.UpdateCurrent);
             }
-            var notificationBuilder = new NotificationCompat.Builder(this, "my_notification_channel")
+            var notificationBuilder = new NotificationCompat.Builder(this, MainActivity.CHANNEL_ID)
                 .SetSmallIcon(2131492864)
                 .SetContentTitle("FCM Message")
                 .SetContentText(messageBody)
                 .SetAutoCancel(true)
                 .SetContentIntent(pendingIntent);
             var notificationManager = NotificationManagerCompat.From(this);
-            notificationManager.Notify(100, notificationBuilder.Build());
+            notificationManager.Notify(MainActivity.NOTIFICATION_ID, notificationBuilder.Build());
         }
 
         // Drains pila until it is empty. The head is removed only after it has been processed, so
@@ -467,7 +468,7 @@ namespace LANNETRA.Droid.FirebaseNotifications
                     {
                         pendingIntentCentral = PendingIntent.GetActivity(this, MainActivity.NOTIFICATION_ID, intent, PendingIntentFlags.OneShot | PendingIntentFlags.UpdateCurrent);
                     }
-                    var notificationBuilder = new NotificationCompat.Builder(this, "my_notification_channel")
+                    var notificationBuilder = new NotificationCompat.Builder(this, MainActivity.CHANNEL_ID)
                     .AddAction(cancel)
                     .SetColor(Android.Graphics.Color.ParseColor("#d3ab70"))
                     .SetContentTitle("LANNETRA - NUOVO UPDATE")
@@ -486,7 +487,7 @@ namespace LANNETRA.Droid.FirebaseNotifications
                     }
                     var notificationManager = NotificationManagerCompat.From(this);
                     // The fixed id 100 means only the latest update notification is ever visible.
-                    notificationManager.Notify(100, notificationBuilder.Build());
+                    notificationManager.Notify(MainActivity.NOTIFICATION_ID, notificationBuilder.Build());
                 }
             }
             catch (Exception ex)
@@ -515,37 +516,37 @@ namespace LANNETRA.Droid.FirebaseNotifications
                 {
                     // Each name is checked against its page number. Online_Hotel and Online_Motel
                     // share page 4, as does "Online", the name ProcesarNotificacion makes of both.
-                    acceso = await db.AccesoPage(6);
+                    acceso = await db.AccesoPage((int)PosiblePage.ComparacionPage);
                 }
                 else
                     if(body == tipos[1])
                 {
-                    acceso = await db.AccesoPage(1);
+                    acceso = await db.AccesoPage((int)PosiblePage.FacturadoPage);
                 }
                 else
                         if (body == tipos[2])
                 {
-                    acceso = await db.AccesoPage(2);
+                    acceso = await db.AccesoPage((int)PosiblePage.DatoTecnicoPage);
                 }
                 else
                             if (body == tipos[3])
                 {
-                    acceso = await db.AccesoPage(5);
+                    acceso = await db.AccesoPage((int)PosiblePage.OcupacionPage);
                 }
                 else
                                 if (body == tipos[4] || body == "Online")
                 {
-                    acceso = await db.AccesoPage(4);
+                    acceso = await db.AccesoPage((int)PosiblePage.OnlinePage);
                 }
                 else
                     if (body == tipos[5])
                 {
-                    acceso = await db.AccesoPage(4);
+                    acceso = await db.AccesoPage((int)PosiblePage.OnlinePage);
                 }
                 else
                                 if (body == tipos[6])
                 {
-                    acceso = await db.AccesoPage(3);
+                    acceso = await db.AccesoPage((int)PosiblePage.DisponibilidadPage);
                 }
                 if (!acceso)
                 {

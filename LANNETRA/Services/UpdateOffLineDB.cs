@@ -271,7 +271,7 @@ namespace LANNETRA.Services
                 // On Android the device is identified by the value from IImeiService, but only
                 // when phone access is granted. Without that permission an empty identifier is
                 // sent, and the activation code shown to the user is empty too.
-                if (Device.RuntimePlatform == "Android")
+                if (Device.RuntimePlatform == Device.Android)
                 {
                     if (await Permisos.AccesoTelefono())
                     {

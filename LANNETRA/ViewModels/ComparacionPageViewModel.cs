@@ -295,10 +295,10 @@ namespace LANNETRA.ViewModels
 
                 // All four access checks are awaited one after another before any row is picked.
                 // The per-hotel results are used only when the all-hotels check returns false.
-                var accesoAll = await MainViewModel.GetInstance().DataService.AccesoPageAll(6);
-                var accesoNord = await MainViewModel.GetInstance().DataService.AccesoHotelPage(6, 1);
-                var accesoOvest = await MainViewModel.GetInstance().DataService.AccesoHotelPage(6, 2);
-                var accesoStadio = await MainViewModel.GetInstance().DataService.AccesoHotelPage(6, 3);
+                var accesoAll = await MainViewModel.GetInstance().DataService.AccesoPageAll((int)PosiblePage.ComparacionPage);
+                var accesoNord = await MainViewModel.GetInstance().DataService.AccesoHotelPage((int)PosiblePage.ComparacionPage, (int)PosibleHotel.Nord);
+                var accesoOvest = await MainViewModel.GetInstance().DataService.AccesoHotelPage((int)PosiblePage.ComparacionPage, (int)PosibleHotel.Ovest);
+                var accesoStadio = await MainViewModel.GetInstance().DataService.AccesoHotelPage((int)PosiblePage.ComparacionPage, (int)PosibleHotel.Stadio);
 
                 // Without the all-hotels access, each hotel is loaded only if its own access flag
                 // is set, and Cons is never loaded. Hotels left at null still get four rows of

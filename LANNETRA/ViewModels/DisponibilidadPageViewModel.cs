@@ -357,7 +357,7 @@ namespace LANNETRA.ViewModels
         {
             try
             {
-                var acceso = await MainViewModel.GetInstance().DataService.AccesoHotelPage(3, 1);
+                var acceso = await MainViewModel.GetInstance().DataService.AccesoHotelPage((int)PosiblePage.DisponibilidadPage, (int)PosibleHotel.Nord);
                 var nuevosArriviDataRow = new List<DisponibilitaGridViewModel>();
                 if (acceso)
                 {
@@ -390,7 +390,7 @@ namespace LANNETRA.ViewModels
         {
             try
             {
-                var acceso = await MainViewModel.GetInstance().DataService.AccesoHotelPage(3, 2);
+                var acceso = await MainViewModel.GetInstance().DataService.AccesoHotelPage((int)PosiblePage.DisponibilidadPage, (int)PosibleHotel.Ovest);
                 var nuevosArriviDataRow = new List<DisponibilitaGridViewModel>();
                 if (acceso)
                 {
@@ -425,7 +425,7 @@ namespace LANNETRA.ViewModels
         {
             try
             {
-                var acceso = await MainViewModel.GetInstance().DataService.AccesoHotelPage(3, 3);
+                var acceso = await MainViewModel.GetInstance().DataService.AccesoHotelPage((int)PosiblePage.DisponibilidadPage, (int)PosibleHotel.Stadio);
                 var nuevosArriviDataRow = new List<DisponibilitaGridViewModel>();
 
                 if (acceso)

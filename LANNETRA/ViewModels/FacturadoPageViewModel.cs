@@ -203,9 +203,9 @@ namespace LANNETRA.ViewModels
             // A user without full access to function 1 gets only the hotels they may see, and the
             // consolidated column stays null. A user with full access also gets the consolidated
             // row.
-            if (!await MainViewModel.GetInstance().DataService.AccesoPageAll(1))
+            if (!await MainViewModel.GetInstance().DataService.AccesoPageAll((int)PosiblePage.FacturadoPage))
             {
-                if (await MainViewModel.GetInstance().DataService.AccesoHotelPage(1, 1))
+                if (await MainViewModel.GetInstance().DataService.AccesoHotelPage((int)PosiblePage.FacturadoPage, (int)PosibleHotel.Nord))
                 {
                     DayFacNord = dayFac.Where(w => w.NomeHotel == NombreHotel.Nord).FirstOrDefault();
                     // Each granted hotel overwrites the date in turn, so the title shows the date
@@ -214,13 +214,13 @@ namespace LANNETRA.ViewModels
                     fechaFacturado = DayFacNord?.Data.ToString("dd/MM/yyyy") ?? fechaFacturado;
                 }
 
-                if (await MainViewModel.GetInstance().DataService.AccesoHotelPage(1, 2))
+                if (await MainViewModel.GetInstance().DataService.AccesoHotelPage((int)PosiblePage.FacturadoPage, (int)PosibleHotel.Ovest))
                 {
                     DayFacOvest = dayFac.Where(w => w.NomeHotel == NombreHotel.Ovest).FirstOrDefault();
                     fechaFacturado = DayFacOvest?.Data.ToString("dd/MM/yyyy") ?? fechaFacturado;
                 }
 
-                if (await MainViewModel.GetInstance().DataService.AccesoHotelPage(1, 3))
+                if (await MainViewModel.GetInstance().DataService.AccesoHotelPage((int)PosiblePage.FacturadoPage, (int)PosibleHotel.Stadio))
                 {
                     DayFacStadio = dayFac.Where(w => w.NomeHotel == NombreHotel.Stadio).FirstOrDefault();
                     fechaFacturado = DayFacStadio?.Data.ToString("dd/MM/yyyy") ?? fechaFacturado;

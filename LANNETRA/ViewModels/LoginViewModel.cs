@@ -402,7 +402,7 @@ namespace LANNETRA.ViewModels
             try
             {
                 string idDevice = CrossDeviceInfo.Current.Id;
-                if (Device.RuntimePlatform == "Android")
+                if (Device.RuntimePlatform == Device.Android)
                 {
                     if (await Permisos.AccesoTelefono())
                     {

@@ -10,6 +10,7 @@ using LANNETRA.Common.Models;
 using System.Linq;
 using LANNETRA.Common.Models.Local;
 using LANNETRA.Helpers;
+using LANNETRA.Common.Helpers;
 
 namespace LANNETRA.ViewModels
 {
@@ -283,9 +284,9 @@ namespace LANNETRA.ViewModels
                 // Page 4 access is checked in two steps: full access loads all three sites,
                 // otherwise each site (1, 2, 3) is checked on its own. A site the user may not see
                 // keeps a null model, so its table still gets its rows but every cell stays empty.
-                if (!await MainViewModel.GetInstance().DataService.AccesoPageAll(4))
+                if (!await MainViewModel.GetInstance().DataService.AccesoPageAll((int)PosiblePage.OnlinePage))
                 {
-                    if (await MainViewModel.GetInstance().DataService.AccesoHotelPage(4, 1))
+                    if (await MainViewModel.GetInstance().DataService.AccesoHotelPage((int)PosiblePage.OnlinePage, (int)PosibleHotel.Nord))
                     {
                         // FirstOrDefault gives null when no record has this name. With duplicate
                         // names, only the first one in the order returned is used.
@@ -296,11 +297,11 @@ namespace LANNETRA.ViewModels
                         // spaces finds a total here but would not find a per-site record.
                         dataTotaleNord = resultTotaleNord.Where(w => w.NomeHotel.Trim() == "Nord").FirstOrDefault();
                     }
-                    if (await MainViewModel.GetInstance().DataService.AccesoHotelPage(4, 2))
+                    if (await MainViewModel.GetInstance().DataService.AccesoHotelPage((int)PosiblePage.OnlinePage, (int)PosibleHotel.Ovest))
                     {
                         dataOvest = data.Where(w => w.NomeHotel == "Ovest").FirstOrDefault();
                     }
-                    if (await MainViewModel.GetInstance().DataService.AccesoHotelPage(4, 3))
+                    if (await MainViewModel.GetInstance().DataService.AccesoHotelPage((int)PosiblePage.OnlinePage, (int)PosibleHotel.Stadio))
                     {
                         // The third site is stored under the name "Stadi", not "Stadio". Matching
                         // on the longer name would find no record and leave the whole Stadio table

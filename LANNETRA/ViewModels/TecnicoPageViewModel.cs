@@ -212,9 +212,9 @@ namespace LANNETRA.ViewModels
 
             // Without access to every hotel on page 2, each hotel is checked on its own and the
             // consolidated record is never loaded. Its column then stays empty.
-            if (!await MainViewModel.GetInstance().DataService.AccesoPageAll(2))
+            if (!await MainViewModel.GetInstance().DataService.AccesoPageAll((int)PosiblePage.DatoTecnicoPage))
             {
-                if (await MainViewModel.GetInstance().DataService.AccesoHotelPage(2, 1))
+                if (await MainViewModel.GetInstance().DataService.AccesoHotelPage((int)PosiblePage.DatoTecnicoPage, (int)PosibleHotel.Nord))
                 {
                     DayFacNord = dayFac.Where(w => w.NomeHotel == NombreHotel.Nord).FirstOrDefault();
                     // The title date is overwritten by each permitted hotel that has a record, so
@@ -224,13 +224,13 @@ namespace LANNETRA.ViewModels
                     fechaFacturado = DayFacNord?.Data.ToString("dd/MM/yyyy") ?? fechaFacturado;
                 }
 
-                if (await MainViewModel.GetInstance().DataService.AccesoHotelPage(2, 2))
+                if (await MainViewModel.GetInstance().DataService.AccesoHotelPage((int)PosiblePage.DatoTecnicoPage, (int)PosibleHotel.Ovest))
                 {
                     DayFacOvest = dayFac.Where(w => w.NomeHotel == NombreHotel.Ovest).FirstOrDefault();
                     fechaFacturado = DayFacOvest?.Data.ToString("dd/MM/yyyy") ?? fechaFacturado;
                 }
 
-                if (await MainViewModel.GetInstance().DataService.AccesoHotelPage(2, 3))
+                if (await MainViewModel.GetInstance().DataService.AccesoHotelPage((int)PosiblePage.DatoTecnicoPage, (int)PosibleHotel.Stadio))
                 {
                     DayFacStadio = dayFac.Where(w => w.NomeHotel == NombreHotel.Stadio).FirstOrDefault();
 

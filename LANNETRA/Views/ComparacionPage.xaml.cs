@@ -6,6 +6,7 @@ using System.ComponentModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using LANNETRA.Helpers;
+using LANNETRA.Common.Helpers;
 using LANNETRA.ViewModels;
 using Color = Xamarin.Forms.Color;
 using Syncfusion.XForms.TabView;
@@ -66,10 +67,10 @@ namespace LANNETRA.Views
             {
                 // Page 6 is checked once for full access and once per hotel. Hotel ids 1 to 3
                 // match tab indexes 1 to 3.
-                bool accesoAll = await MainViewModel.GetInstance().DataService.AccesoPageAll(6);
-                bool accesoNord = await MainViewModel.GetInstance().DataService.AccesoHotelPage(6, 1);
-                bool accesoOvest = await MainViewModel.GetInstance().DataService.AccesoHotelPage(6, 2);
-                bool accesoStadio = await MainViewModel.GetInstance().DataService.AccesoHotelPage(6, 3);
+                bool accesoAll = await MainViewModel.GetInstance().DataService.AccesoPageAll((int)PosiblePage.ComparacionPage);
+                bool accesoNord = await MainViewModel.GetInstance().DataService.AccesoHotelPage((int)PosiblePage.ComparacionPage, (int)PosibleHotel.Nord);
+                bool accesoOvest = await MainViewModel.GetInstance().DataService.AccesoHotelPage((int)PosiblePage.ComparacionPage, (int)PosibleHotel.Ovest);
+                bool accesoStadio = await MainViewModel.GetInstance().DataService.AccesoHotelPage((int)PosiblePage.ComparacionPage, (int)PosibleHotel.Stadio);
                 // With full access, the tab and the consolidated title set in the constructor are
                 // kept. The same happens if no hotel is permitted either.
                 if (!accesoAll)

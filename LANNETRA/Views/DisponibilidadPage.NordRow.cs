@@ -62,7 +62,7 @@ namespace LANNETRA.Views
             var cdLabel = new Label
             {
                 Style = FindStyle("StyleLabelCenter"),
-                TextColor = Color.FromHex("#000000")
+                TextColor = Color.Black
             };
             // "N0" rounds to a whole number and adds the current culture's group separator, e.g.
             // 12345.6 shows as "12,346" in en-US.
@@ -79,7 +79,7 @@ namespace LANNETRA.Views
             var cmLabel = new Label
             {
                 Style = FindStyle("StyleLabelCenter"),
-                TextColor = Color.FromHex("#000000")
+                TextColor = Color.Black
             };
             cmLabel.SetBinding(Label.TextProperty, new Binding("CM", stringFormat: "{0:N0}"));
             var cmView = new PancakeView
@@ -94,7 +94,7 @@ namespace LANNETRA.Views
             var cdCmLabel = new Label
             {
                 Style = FindStyle("StyleLabelCenter"),
-                TextColor = Color.FromHex("#000000")
+                TextColor = Color.Black
             };
             cdCmLabel.SetBinding(Label.TextProperty, new Binding("CD_CM", stringFormat: "{0:N0}"));
             var cdCmView = new PancakeView
@@ -109,7 +109,7 @@ namespace LANNETRA.Views
             var csuiLabel = new Label
             {
                 Style = FindStyle("StyleLabelCenter"),
-                TextColor = Color.FromHex("#000000")
+                TextColor = Color.Black
             };
             csuiLabel.SetBinding(Label.TextProperty, new Binding("CSUI", stringFormat: "{0:N0}"));
             var csuiView = new PancakeView

@@ -25,7 +25,7 @@ namespace LANNETRA.Views
             // column 7; each cell's column index must stay within 0 to 7.
             for (int i = 0; i < 8; i++)
             {
-                grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+                grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
             }
 
             // A missing style key yields null, and the cast to Style accepts null, so the cell

@@ -12,7 +12,7 @@ namespace LANNETRA.Views {
                 // Seven equal star columns: one day cell, five value cells, one total, each taking
                 // a seventh of the row width.
                 for (int column = 0; column < 7; column++) {
-                    grid.ColumnDefinitions.Add(new Xamarin.Forms.ColumnDefinition { Width = new Xamarin.Forms.GridLength(1d, Xamarin.Forms.GridUnitType.Star) });
+                    grid.ColumnDefinitions.Add(new Xamarin.Forms.ColumnDefinition { Width = Xamarin.Forms.GridLength.Star });
                 }
 
                 // "{0:dd}" formats DATA as a two-digit day of month, so a date on the 5th shows

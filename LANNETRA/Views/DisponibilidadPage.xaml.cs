@@ -1,5 +1,6 @@
 using System;
 using LANNETRA.Helpers;
+using LANNETRA.Common.Helpers;
 using LANNETRA.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -57,10 +58,10 @@ namespace LANNETRA.Views
         {
             try
             {
-                var accesoAll = await MainViewModel.GetInstance().DataService.AccesoPageAll(3); // 3 es la id de la page disponibilidad
-                var accesoHotelNord = await MainViewModel.GetInstance().DataService.AccesoHotelPage(3, 1);  // 1 es el hotel de nord
-                var accesoHotelOvest = await MainViewModel.GetInstance().DataService.AccesoHotelPage(3, 2);  // 2 es el hotel de ovest
-                var accesoHotelStadio = await MainViewModel.GetInstance().DataService.AccesoHotelPage(3, 3);  // 3 es el hotel de stadio
+                var accesoAll = await MainViewModel.GetInstance().DataService.AccesoPageAll((int)PosiblePage.DisponibilidadPage); // 3 es la id de la page disponibilidad
+                var accesoHotelNord = await MainViewModel.GetInstance().DataService.AccesoHotelPage((int)PosiblePage.DisponibilidadPage, (int)PosibleHotel.Nord);  // 1 es el hotel de nord
+                var accesoHotelOvest = await MainViewModel.GetInstance().DataService.AccesoHotelPage((int)PosiblePage.DisponibilidadPage, (int)PosibleHotel.Ovest);  // 2 es el hotel de ovest
+                var accesoHotelStadio = await MainViewModel.GetInstance().DataService.AccesoHotelPage((int)PosiblePage.DisponibilidadPage, (int)PosibleHotel.Stadio);  // 3 es el hotel de stadio
 
                 // Full access skips the per-hotel choice entirely.
                 if (accesoAll == false)

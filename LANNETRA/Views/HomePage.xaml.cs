@@ -195,7 +195,7 @@ namespace LANNETRA.Views
             // Splits the tile three to one between icon and title, for example 90 and 30 of 120
             // units.
             contentGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(3, GridUnitType.Star) });
-            contentGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
+            contentGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Star });
 
             var icon = new Image
             {

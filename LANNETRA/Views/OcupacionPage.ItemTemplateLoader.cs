@@ -31,25 +31,25 @@ namespace LANNETRA.Views
 				// 350-unit row gives 50 per cell). Adding a cell means adding a column here too,
 				// or the cell will not get a column of its own.
 				ColumnDefinition _ColumnDefinition = new ColumnDefinition();
-				_ColumnDefinition.Width = new GridLength(1, GridUnitType.Star);
+				_ColumnDefinition.Width = GridLength.Star;
 				_Grid.ColumnDefinitions.Add(_ColumnDefinition);
 				ColumnDefinition _ColumnDefinition1 = new ColumnDefinition();
-				_ColumnDefinition1.Width = new GridLength(1, GridUnitType.Star);
+				_ColumnDefinition1.Width = GridLength.Star;
 				_Grid.ColumnDefinitions.Add(_ColumnDefinition1);
 				ColumnDefinition _ColumnDefinition2 = new ColumnDefinition();
-				_ColumnDefinition2.Width = new GridLength(1, GridUnitType.Star);
+				_ColumnDefinition2.Width = GridLength.Star;
 				_Grid.ColumnDefinitions.Add(_ColumnDefinition2);
 				ColumnDefinition _ColumnDefinition3 = new ColumnDefinition();
-				_ColumnDefinition3.Width = new GridLength(1, GridUnitType.Star);
+				_ColumnDefinition3.Width = GridLength.Star;
 				_Grid.ColumnDefinitions.Add(_ColumnDefinition3);
 				ColumnDefinition _ColumnDefinition4 = new ColumnDefinition();
-				_ColumnDefinition4.Width = new GridLength(1, GridUnitType.Star);
+				_ColumnDefinition4.Width = GridLength.Star;
 				_Grid.ColumnDefinitions.Add(_ColumnDefinition4);
 				ColumnDefinition _ColumnDefinition5 = new ColumnDefinition();
-				_ColumnDefinition5.Width = new GridLength(1, GridUnitType.Star);
+				_ColumnDefinition5.Width = GridLength.Star;
 				_Grid.ColumnDefinitions.Add(_ColumnDefinition5);
 				ColumnDefinition _ColumnDefinition6 = new ColumnDefinition();
-				_ColumnDefinition6.Width = new GridLength(1, GridUnitType.Star);
+				_ColumnDefinition6.Width = GridLength.Star;
 				_Grid.ColumnDefinitions.Add(_ColumnDefinition6);
 				{
 					Xamarin.Forms.PancakeView.PancakeView _PancakeView = new Xamarin.Forms.PancakeView.PancakeView();
