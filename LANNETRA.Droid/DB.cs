@@ -111,8 +111,7 @@ namespace LANNETRA.Droid
             }
             else
             {
-                var settingArray = setting.ToArray();
-                return settingArray.Select(p => p.ALERTAS).FirstOrDefault();
+                return setting.Select(p => p.ALERTAS).FirstOrDefault();
             }
         }
 
@@ -123,8 +122,7 @@ namespace LANNETRA.Droid
         public async Task<DispositivoLocalModel> GetDispositivoLocalModel(string id)
         {
             List<DispositivoLocalModel> disposivito = await connectionDB.QueryAsync<DispositivoLocalModel>("select * from [DispositivoLocalModel] where IdDispositivo = ?", id);
-            var disposivitoArray = disposivito.ToArray();
-            return disposivitoArray.FirstOrDefault();
+            return disposivito.FirstOrDefault();
         }
 
         /// <summary>
@@ -133,8 +131,7 @@ namespace LANNETRA.Droid
         public async Task<UsuarioLocalModel> GetUsuarioLocalModel(string id)
         {
             List<UsuarioLocalModel> usuario = await connectionDB.QueryAsync<UsuarioLocalModel>("select * from [UsuarioLocalModel] where IdNetUser = ?", id);
-            var usuarioArray = usuario.ToArray();
-            return usuarioArray.FirstOrDefault();
+            return usuario.FirstOrDefault();
         }
 
 
@@ -336,7 +333,7 @@ namespace LANNETRA.Droid
                 // The condition only checks IsSuccess, so any failed call to the device endpoint
                 // is reported as a device that is not enabled, showing the activation code to
                 // send.
-                if (!response.IsSuccess && !response.IsSuccess)
+                if (!response.IsSuccess)
                 {
                     throw new Exception("Il dispositivo non è abilitato!\nCodice Attivazione: " + idDevice +
                                         "\nPer abilitarlo INVIA il codice all'amministratore");
@@ -377,7 +374,7 @@ namespace LANNETRA.Droid
                     IdUser,
                     Usuario.TokenType,
                     Usuario.Token);
-                if (!response.IsSuccess && !response.IsSuccess)
+                if (!response.IsSuccess)
                 {
                     throw new Exception(response.Message);
                 }
@@ -430,8 +427,7 @@ namespace LANNETRA.Droid
                 {
                     if (listaUser.Count > 0)
                     {
-                        var listaUserArray = listaUser.ToArray();
-                        usuario.ID = listaUserArray.Select(p => p.ID).FirstOrDefault();
+                        usuario.ID = listaUser.Select(p => p.ID).FirstOrDefault();
                         await Update(usuario);
                     }
                     else

@@ -119,7 +119,6 @@ namespace LANNETRA.Droid.FirebaseNotifications
             {
                 // Any exception ends the whole drain. Messages still in pila wait until the next
                 // OnMessageReceived starts a new drain.
-                var mensaje = ex.Message;
                 Helpers.MessageException.ShowBackGround(ex);
             }
             finally
@@ -154,14 +153,10 @@ namespace LANNETRA.Droid.FirebaseNotifications
                         updates[0] = UpdateUser.Value;
                         updates[UpdateUser.Index] = index0.Value;
                     }
-                    bool init;
                     var intent = new Intent(this, typeof(SplashScreenActivity));
                     // When Xamarin.Forms is already running, the refresh goes through
                     // UpdateOffLineDB. Otherwise the local DB instance is used directly.
-                    if (Xamarin.Forms.Forms.IsInitialized)
-                        init = true;
-                    else
-                        init = false;
+                    bool init = Xamarin.Forms.Forms.IsInitialized;
 
                     // db is created on first use and kept for later messages. It is also needed
                     // below for settings and access checks on both paths.

@@ -12,8 +12,6 @@ namespace LANNETRA.Helpers
         /// </summary>
         public static async Task<bool> AccesoTelefono()
         {
-            var permitido = false;
-
             var status = await CrossPermissions.Current.CheckPermissionStatusAsync<PhonePermission>();
 
             if (status != PermissionStatus.Granted)
@@ -36,8 +34,7 @@ namespace LANNETRA.Helpers
             }
             else
             {
-                permitido = true;
-                return permitido;
+                return true;
             }
 
         }

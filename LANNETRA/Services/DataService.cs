@@ -34,25 +34,23 @@ namespace LANNETRA.Services
                 connectionDB = new SQLiteAsyncConnection(dbPath, true);
 
                 // CreateTableAsync creates each table if it is missing and adds new columns to an
-                // existing one, so it is safe to run on every start. The returned results are not
-                // used.
-                var db = await connectionDB.CreateTableAsync<ParametrosLocalModel>().ConfigureAwait(false);
-                var db2 = await connectionDB.CreateTableAsync<CompAnnoPrecLocalModel>().ConfigureAwait(false);
-                var db3 = await connectionDB.CreateTableAsync<DayFattLocalModel>().ConfigureAwait(false);
-                var db4 = await connectionDB.CreateTableAsync<DayTecnicoLocalModel>().ConfigureAwait(false);
-                var db5 = await connectionDB.CreateTableAsync<PercOccLocalModel>().ConfigureAwait(false);
-                var db6 = await connectionDB.CreateTableAsync<DisponibilitaLocalModel>().ConfigureAwait(false);
-                var db7 = await connectionDB.CreateTableAsync<OnlineHotelLocalModel>().ConfigureAwait(false);
-                var db8 = await connectionDB.CreateTableAsync<OnlineHotelTotalLocalModel>().ConfigureAwait(false);
-                var db9 = await connectionDB.CreateTableAsync<PercOccPlusLocalModel>().ConfigureAwait(false);
-                var db10 = await connectionDB.CreateTableAsync<DispositivoLocalModel>().ConfigureAwait(false);
-                var db11 = await connectionDB.CreateTableAsync<UsuarioLocalModel>().ConfigureAwait(false);
-                var db12 = await connectionDB.CreateTableAsync<SettingNotificationLocalModel>().ConfigureAwait(false);
-                var db13 = await connectionDB.CreateTableAsync<SeguridadOpcionHotelLocalModel>().ConfigureAwait(false);                
+                // existing one, so it is safe to run on every start.
+                await connectionDB.CreateTableAsync<ParametrosLocalModel>().ConfigureAwait(false);
+                await connectionDB.CreateTableAsync<CompAnnoPrecLocalModel>().ConfigureAwait(false);
+                await connectionDB.CreateTableAsync<DayFattLocalModel>().ConfigureAwait(false);
+                await connectionDB.CreateTableAsync<DayTecnicoLocalModel>().ConfigureAwait(false);
+                await connectionDB.CreateTableAsync<PercOccLocalModel>().ConfigureAwait(false);
+                await connectionDB.CreateTableAsync<DisponibilitaLocalModel>().ConfigureAwait(false);
+                await connectionDB.CreateTableAsync<OnlineHotelLocalModel>().ConfigureAwait(false);
+                await connectionDB.CreateTableAsync<OnlineHotelTotalLocalModel>().ConfigureAwait(false);
+                await connectionDB.CreateTableAsync<PercOccPlusLocalModel>().ConfigureAwait(false);
+                await connectionDB.CreateTableAsync<DispositivoLocalModel>().ConfigureAwait(false);
+                await connectionDB.CreateTableAsync<UsuarioLocalModel>().ConfigureAwait(false);
+                await connectionDB.CreateTableAsync<SettingNotificationLocalModel>().ConfigureAwait(false);
+                await connectionDB.CreateTableAsync<SeguridadOpcionHotelLocalModel>().ConfigureAwait(false);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                var message = ex.Message;
                 throw;
             }
         }
@@ -288,9 +286,8 @@ namespace LANNETRA.Services
         /// </summary>
         public async Task<UsuarioLocalModel> GetUsuarioLocalModel(string id)
         {
-            var parametros = await connectionDB.QueryAsync<UsuarioLocalModel>("select * from [UsuarioLocalModel]");
-            var parametros2 = await connectionDB.QueryAsync<UsuarioLocalModel>("select * from [UsuarioLocalModel] where IdNetUser = ?", id);
-            return parametros2.FirstOrDefault();
+            var usuarios = await connectionDB.QueryAsync<UsuarioLocalModel>("select * from [UsuarioLocalModel] where IdNetUser = ?", id);
+            return usuarios.FirstOrDefault();
         }
 
         /// <summary>
@@ -305,9 +302,7 @@ namespace LANNETRA.Services
                 var dat = await connectionDB.QueryAsync<UsuarioLocalModel>("select * from [UsuarioLocalModel] where IdNetUser = ?", usuario.IdNetUser);
                 if (dat != null && dat.Count > 0)
                 {
-                    var itms = dat.ToArray();
-                    var token = (from i in itms select i).FirstOrDefault();                    
-                    usuario.ID = token.ID;
+                    usuario.ID = dat[0].ID;
                     await Update(usuario);
                 }
                 else
@@ -337,7 +332,7 @@ namespace LANNETRA.Services
             }
             else
             {
-                return (from p in itms.ToArray() select p.NOTIFICACION).FirstOrDefault();
+                return (from p in itms select p.NOTIFICACION).FirstOrDefault();
             }
         }
 
@@ -354,7 +349,7 @@ namespace LANNETRA.Services
             }
             else
             {
-                return (from p in itms.ToArray() select p.ALERTAS).FirstOrDefault();
+                return (from p in itms select p.ALERTAS).FirstOrDefault();
             }
         }
 
@@ -423,9 +418,7 @@ namespace LANNETRA.Services
         /// </summary>
         public async Task<int> MaxFromTable(string tabla)
         {
-            int posicionMaxima = await connectionDB.ExecuteScalarAsync<int>("select max(ID) from " + tabla);
-
-            return posicionMaxima;
+            return await connectionDB.ExecuteScalarAsync<int>("select max(ID) from " + tabla);
         }
 
         public async Task TransaccionUpdate<T>(List<T> list)

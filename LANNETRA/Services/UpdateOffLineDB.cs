@@ -220,10 +220,7 @@ namespace LANNETRA.Services
 
                 if (!response.IsSuccess)
                 {
-                    if (!response.IsSuccess)
-                    {
-                        throw new Exception(response.Message);
-                    }
+                    throw new Exception(response.Message);
                 }
                 // Result is cast to UserResponse; a success response is expected to carry that
                 // type.

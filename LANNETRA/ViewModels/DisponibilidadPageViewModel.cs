@@ -136,8 +136,8 @@ namespace LANNETRA.ViewModels
                 if (seleccionado != null)
                 {
                     /* Al ser un Picker tratado como una lista i valori non vengono reimpostati a ognuno di los registros en este caso el 'SelectMes' que es nulo */
-                    SelectMes = Meses.Where(w => w.NombreMes == (string)(seleccionado  as ObservableCollection<object>)[0]).FirstOrDefault();
-                    Annio = Convert.ToInt32((seleccionado as ObservableCollection<object>)[1]);
+                    SelectMes = Meses.Where(w => w.NombreMes == (string)seleccionado[0]).FirstOrDefault();
+                    Annio = Convert.ToInt32(seleccionado[1]);
                 }
                 SetValue(ref selectedDatePicker, value);
             }
@@ -367,10 +367,10 @@ namespace LANNETRA.ViewModels
                         MANIF = s.N_MANIF,
                         DayOfWeek = s.DayOfWeek,
                         DayName = s.DayName,
-                        CD = s.N_CD is null ? 0 : Convert.ToInt32(s.N_CD),
-                        CM = s.N_CM is null ? 0 : Convert.ToInt32(s.N_CM),
-                        CSUI = s.N_CSUI is null ? 0 : Convert.ToInt32(s.N_CSUI),
-                        CD_CM = (s.N_CD is null ? 0 : Convert.ToInt32(s.N_CD)) + (s.N_CM is null ? 0 : Convert.ToInt32(s.N_CM)),
+                        CD = s.N_CD ?? 0,
+                        CM = s.N_CM ?? 0,
+                        CSUI = s.N_CSUI ?? 0,
+                        CD_CM = (s.N_CD ?? 0) + (s.N_CM ?? 0),
                         ColorDesde = SetColorDayDesde(s.N_MANIF, s.DayOfWeek, s.Data),
                         ColorHasta = SetColorDayHasta(s.N_MANIF, s.DayOfWeek, s.Data),
                     }).ToList();
@@ -400,12 +400,12 @@ namespace LANNETRA.ViewModels
                         MANIF = s.O_MANIF,
                         DayOfWeek = s.DayOfWeek,
                         DayName = s.DayName,
-                        CD = s.O_CD is null ? 0 : Convert.ToInt32(s.O_CD),
-                        CM = s.O_CM is null ? 0 : Convert.ToInt32(s.O_CM),
-                        CSUI = s.O_CSUI is null ? 0 : Convert.ToInt32(s.O_CSUI),
-                        CS = s.O_CS is null ? 0 : Convert.ToInt32(s.O_CS),
-                        CD_CM = (s.O_CD is null ? 0 : Convert.ToInt32(s.O_CD)) + (s.O_CM is null ? 0 : Convert.ToInt32(s.O_CM)),
-                        FAM = s.O_FAM is null ? 0 : Convert.ToInt32(s.O_FAM),
+                        CD = s.O_CD ?? 0,
+                        CM = s.O_CM ?? 0,
+                        CSUI = s.O_CSUI ?? 0,
+                        CS = s.O_CS ?? 0,
+                        CD_CM = (s.O_CD ?? 0) + (s.O_CM ?? 0),
+                        FAM = s.O_FAM ?? 0,
                         ColorDesde = SetColorDayDesde(s.O_MANIF, s.DayOfWeek, s.Data),
                         ColorHasta = SetColorDayHasta(s.O_MANIF, s.DayOfWeek, s.Data),
                     }).ToList();
@@ -436,11 +436,11 @@ namespace LANNETRA.ViewModels
                         MANIF = s.S_MANIF,
                         DayOfWeek = s.DayOfWeek,
                         DayName = s.DayName,
-                        CD = s.S_CD is null ? 0 : Convert.ToInt32(s.S_CD),
-                        CM = s.S_CM is null ? 0 : Convert.ToInt32(s.S_CM),
-                        CSUI = s.S_CSUI is null ? 0 : Convert.ToInt32(s.S_CSUI),
-                        FAM = s.S_FAM is null ? 0 : Convert.ToInt32(s.S_FAM),
-                        CD_CM = (s.S_CD is null ? 0 : Convert.ToInt32(s.S_CD)) + (s.S_CM is null ? 0 : Convert.ToInt32(s.S_CM)),
+                        CD = s.S_CD ?? 0,
+                        CM = s.S_CM ?? 0,
+                        CSUI = s.S_CSUI ?? 0,
+                        FAM = s.S_FAM ?? 0,
+                        CD_CM = (s.S_CD ?? 0) + (s.S_CM ?? 0),
                         ColorDesde = SetColorDayDesde(s.S_MANIF, s.DayOfWeek, s.Data),
                         ColorHasta = SetColorDayHasta(s.S_MANIF, s.DayOfWeek, s.Data),
                     }).ToList();

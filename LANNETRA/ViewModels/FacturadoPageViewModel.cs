@@ -143,7 +143,7 @@ namespace LANNETRA.ViewModels
 
                 // Rows are sorted newest first, so each FirstOrDefault below picks the most recent
                 // day stored for that hotel, not the first row read from the store.
-                List<DayFattLocalModel> dayFat = new ObservableCollection<DayFattLocalModel>((await MainViewModel.GetInstance().DataService.GetAllDayFattLocal()).OrderByDescending(o => o.Data).ToList()).ToList();
+                List<DayFattLocalModel> dayFat = (await MainViewModel.GetInstance().DataService.GetAllDayFattLocal()).OrderByDescending(o => o.Data).ToList();
                 DayFatt =  await ConvertToDayFattGrid(dayFat);
 
                 // The displayed sync date comes from the "FechaSincDayFatt" parameter, not from
@@ -198,7 +198,6 @@ namespace LANNETRA.ViewModels
 
             var fechaFacturado = string.Empty;
 
-            var usuario = MainViewModel.GetInstance().Usuario;
 
             // A user without full access to function 1 gets only the hotels they may see, and the
             // consolidated column stays null. A user with full access also gets the consolidated

@@ -614,7 +614,7 @@ namespace LANNETRA.ViewModels
                 int opcion = 0;
 
                 //Facturacion
-                opcion = Convert.ToInt32((int)PosiblePage.FacturadoPage);
+                opcion = (int)PosiblePage.FacturadoPage;
                 // Any number of matching entries counts as access, so duplicate entries for the
                 // same option do no harm.
                 var valida1 = MainViewModel.GetInstance().SeguridadOpcionHotel.Where(w => w.SOH_OPCION == opcion && w.SOH_ACCESO).ToList();
@@ -622,31 +622,31 @@ namespace LANNETRA.ViewModels
                 if (valida1.Count > 0) { this.IsEnabledDiaFacturado = true; }
 
                 //Dato Tecnico
-                opcion = Convert.ToInt32((int)PosiblePage.DatoTecnicoPage);
+                opcion = (int)PosiblePage.DatoTecnicoPage;
                 var valida2 = MainViewModel.GetInstance().SeguridadOpcionHotel.Where(w => w.SOH_OPCION == opcion && w.SOH_ACCESO).ToList();
                 this.IsEnabledDiaTecnico = false;
                 if (valida2.Count > 0) { this.IsEnabledDiaTecnico = true; }
 
                 //Disponibilidad
-                opcion = Convert.ToInt32((int)PosiblePage.DisponibilidadPage);
+                opcion = (int)PosiblePage.DisponibilidadPage;
                 var valida3 = MainViewModel.GetInstance().SeguridadOpcionHotel.Where(w => w.SOH_OPCION == opcion && w.SOH_ACCESO).ToList();
                 this.IsEnabledDisponibilidad = false;
                 if (valida3.Count > 0) { this.IsEnabledDisponibilidad = true; }
 
                 //Online
-                opcion = Convert.ToInt32((int)PosiblePage.OnlinePage);
+                opcion = (int)PosiblePage.OnlinePage;
                 var valida4 = MainViewModel.GetInstance().SeguridadOpcionHotel.Where(w => w.SOH_OPCION == opcion && w.SOH_ACCESO).ToList();
                 this.IsEnabledOnline = false;
                 if (valida4.Count > 0) { this.IsEnabledOnline = true; }
 
                 //Porcentaje de ocupación
-                opcion = Convert.ToInt32((int)PosiblePage.OcupacionPage);
+                opcion = (int)PosiblePage.OcupacionPage;
                 var valida5 = MainViewModel.GetInstance().SeguridadOpcionHotel.Where(w => w.SOH_OPCION == opcion && w.SOH_ACCESO).ToList();
                 this.IsEnabledPorcentajeOcupacion = false;
                 if (valida5.Count > 0) { this.IsEnabledPorcentajeOcupacion = true; }
 
                 //Comparación año anterior
-                opcion = Convert.ToInt32((int)PosiblePage.ComparacionPage);
+                opcion = (int)PosiblePage.ComparacionPage;
                 var valida6 = MainViewModel.GetInstance().SeguridadOpcionHotel.Where(w => w.SOH_OPCION == opcion && w.SOH_ACCESO).ToList();
                 this.IsEnabledComparacionAnoAnterio = false;
                 if (valida6.Count > 0) { this.IsEnabledComparacionAnoAnterio = true; }

@@ -190,7 +190,6 @@ namespace LANNETRA.ViewModels
                     SerieLabel = "Stadio",
                     Data = new ObservableCollection<ChartDataModel>()
                 };
-                var user = MainViewModel.GetInstance().Usuario;
 
                 // Full access overrides the three per-hotel checks; they only matter when this is
                 // false.
@@ -302,9 +301,9 @@ namespace LANNETRA.ViewModels
                 // Legends follow the same access rules as the series.
                 if (!accesoAll)
                 {
-                    IsVisibleLegendNord = accesoNord ? true : false;
-                    IsVisibleLegendOvest = accesoOvest ? true : false; ;
-                    IsVisibleLegendStadio = accesoStadio ? true : false; ;
+                    IsVisibleLegendNord = accesoNord;
+                    IsVisibleLegendOvest = accesoOvest;
+                    IsVisibleLegendStadio = accesoStadio;
                 }
                 else
                 {

@@ -348,21 +348,21 @@ namespace LANNETRA.ViewModels
                 {
                     // The per-site time is set only when a record exists. When a site has no
                     // record on a later load, the previous time stays in place.
-                    this.FechaSincronizacionNord = " - N: " + Convert.ToDateTime(dataNord.Data).ToString("HH:mm");
+                    this.FechaSincronizacionNord = " - N: " + dataNord.Data.ToString("HH:mm");
                 }
                 #endregion
                 #region OVEST
                 AddDataOvest(dataOvest);
                 if (dataOvest != null)
                 {
-                    this.FechaSincronizacionOvest = " - O: " + Convert.ToDateTime(dataOvest.Data).ToString("HH:mm");
+                    this.FechaSincronizacionOvest = " - O: " + dataOvest.Data.ToString("HH:mm");
                 }
                 #endregion
                 #region STADIO
                 AddDataStadio(dataStadio);
                 if (dataStadio != null)
                 {
-                    this.FechaSincronizacionStadio = " - S: " + Convert.ToDateTime(dataStadio.Data).ToString("HH:mm");
+                    this.FechaSincronizacionStadio = " - S: " + dataStadio.Data.ToString("HH:mm");
                 }
                 #endregion
                 #endregion
@@ -392,7 +392,7 @@ namespace LANNETRA.ViewModels
                         {
                             // Only the first site appends "Ore". When the Nord time is missing,
                             // the title goes straight from "| " to " - O:".
-                            this.Titulo = this.Titulo + "Ore - N: " + Convert.ToDateTime(dataNord.Data).ToString("HH:mm");
+                            this.Titulo = this.Titulo + "Ore - N: " + dataNord.Data.ToString("HH:mm");
                         }
                     }
 
@@ -400,7 +400,7 @@ namespace LANNETRA.ViewModels
                     {
                         if (dataOvest.Data != null)
                         {
-                            this.Titulo = this.Titulo + " - O: " + Convert.ToDateTime(dataOvest.Data).ToString("HH:mm");
+                            this.Titulo = this.Titulo + " - O: " + dataOvest.Data.ToString("HH:mm");
                         }
                     }
 
@@ -408,7 +408,7 @@ namespace LANNETRA.ViewModels
                     {
                         if (dataStadio.Data != null)
                         {
-                            this.Titulo = this.Titulo + " - S: " + Convert.ToDateTime(dataStadio.Data).ToString("HH:mm");
+                            this.Titulo = this.Titulo + " - S: " + dataStadio.Data.ToString("HH:mm");
                         }
                     }
                 }

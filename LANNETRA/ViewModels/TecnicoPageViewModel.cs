@@ -172,10 +172,9 @@ namespace LANNETRA.ViewModels
                 IsRunning = true;
                 // Records are sorted newest first, so each FirstOrDefault below picks the latest
                 // record for its hotel.
-                var tempDayTaxFac = new ObservableCollection<DayTecnicoLocalModel>(
-                    (await MainViewModel.GetInstance().DataService.GetAllDayTecnicoLocal()).OrderByDescending(o => o.Data)
-                    .ToList());
-                DayTecnico = await ConvertToDayTecnicoGrid(tempDayTaxFac.ToList());
+                var dayTecnicoLocal = (await MainViewModel.GetInstance().DataService.GetAllDayTecnicoLocal()).OrderByDescending(o => o.Data)
+                    .ToList();
+                DayTecnico = await ConvertToDayTecnicoGrid(dayTecnicoLocal);
                 // When the parameter is absent, FechaSincronizacion keeps its previous value
                 // rather than being cleared.
                 var fechaSincronizacionLocal = await MainViewModel.GetInstance().DataService.GetParametrosLocal("FechaSincDayTecnico");
@@ -208,7 +207,6 @@ namespace LANNETRA.ViewModels
             DayTecnicoLocalModel DayFacStadio = null;
             DayTecnicoLocalModel DayFacCons = null;
             string fechaFacturado = string.Empty;
-            var tempUsuario = MainViewModel.GetInstance().Usuario;
 
             // Without access to every hotel on page 2, each hotel is checked on its own and the
             // consolidated record is never loaded. Its column then stays empty.

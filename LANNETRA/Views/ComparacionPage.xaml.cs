@@ -14,15 +14,14 @@ using System.Threading.Tasks;
 
 namespace LANNETRA.Views 
 { 
-    [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
-    public partial class ComparacionPage : global::Xamarin.Forms.ContentPage
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class ComparacionPage : ContentPage
     {
         public ComparacionPage ()
 		{
             InitializeComponent ();
             NavigationPage.SetHasNavigationBar(this, false);
 
-            var homeViewModel = MainViewModel.GetInstance().Usuario;
             this.headerLabel.Text = MainViewModel.GetInstance().ComparacionPage.TituloCons;
             // The starting tab and title are chosen on the UI thread once the access checks
             // return; the constructor does not wait for them.

@@ -15,7 +15,6 @@ namespace LANNETRA.Views
         {
             InitializeComponent();
             Xamarin.Forms.NavigationPage.SetHasNavigationBar(this, false);
-            var user = MainViewModel.GetInstance().Usuario;
 
             // The sync date is parsed with the es-CL culture and not the device culture, so its
             // day/month order stays the same on every phone. The FechaMsg.ToString("dd") below
