@@ -49,12 +49,12 @@ namespace LANNETRA.Droid
         {
             base.OnStart();
 
-            string[] PermissionsLocation =
+            string[] PermissionsNotification =
             {
                 Android.Manifest.Permission.PostNotifications,
             };
 
-            int requestLocationId = 0;
+            int requestNotificationId = 0;
 
             // POST_NOTIFICATIONS only exists as a runtime permission from API 33; on older
             // versions notifications are allowed without asking.
@@ -62,7 +62,7 @@ namespace LANNETRA.Droid
                 return;
             if (this.CheckSelfPermission(Android.Manifest.Permission.PostNotifications) != Android.Content.PM.Permission.Granted)
             {
-                this.RequestPermissions(PermissionsLocation, requestLocationId);
+                this.RequestPermissions(PermissionsNotification, requestNotificationId);
 
             }
         }

@@ -39,13 +39,13 @@ namespace LANNETRA.Common.Helpers
                 foreach (PropertyInfo p in sourceType.GetProperties())
                 {
                     //  Get the matching property in the destination object
-                    PropertyInfo targetObj = targetType.GetProperty(p.Name);
+                    PropertyInfo targetProperty = targetType.GetProperty(p.Name);
                     //  If there is none, it is not writable or it is of another type, skip
-                    if (targetObj == null || !targetObj.CanWrite || !targetObj.PropertyType.IsAssignableFrom(p.PropertyType))
+                    if (targetProperty == null || !targetProperty.CanWrite || !targetProperty.PropertyType.IsAssignableFrom(p.PropertyType))
                         continue;
 
                     //  Set the value in the destination
-                    targetObj.SetValue(destObject, p.GetValue(sourceObject, null), null);
+                    targetProperty.SetValue(destObject, p.GetValue(sourceObject, null), null);
                 }
             }
         }

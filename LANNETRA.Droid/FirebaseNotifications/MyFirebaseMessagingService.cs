@@ -148,10 +148,10 @@ namespace LANNETRA.Droid.FirebaseNotifications
                     // example, ["Andamento", "UpdateUser"] becomes ["UpdateUser", "Andamento"].
                     if (updates.Contains("UpdateUser"))
                     {
-                        var UpdateUser = (from n in updates.Select((n, i) => new { Value = n, Index = i }) where n.Value == "UpdateUser" select n).FirstOrDefault();
+                        var updateUser = (from n in updates.Select((n, i) => new { Value = n, Index = i }) where n.Value == "UpdateUser" select n).FirstOrDefault();
                         var index0 = (from n in updates.Select((n, i) => new { Value = n, Index = i }) where n.Index == 0 select n).FirstOrDefault();
-                        updates[0] = UpdateUser.Value;
-                        updates[UpdateUser.Index] = index0.Value;
+                        updates[0] = updateUser.Value;
+                        updates[updateUser.Index] = index0.Value;
                     }
                     var intent = new Intent(this, typeof(SplashScreenActivity));
                     // When Xamarin.Forms is already running, the refresh goes through
@@ -492,7 +492,7 @@ namespace LANNETRA.Droid.FirebaseNotifications
         }
         // Returns the name unchanged if the user may open its page, and an empty string if not.
         // Any name outside tipos except "Online" keeps acceso = true and is returned unchanged.
-        async Task<string> GetTypeNotificacion(string body)
+        async Task<string> GetTypeNotificacion(string nombre)
         {
             try
             {
@@ -507,52 +507,52 @@ namespace LANNETRA.Droid.FirebaseNotifications
                     "Disponibilita"
                 };
                 bool acceso = true;
-                if(body == tipos[0])
+                if(nombre == tipos[0])
                 {
                     // Each name is checked against its page number. Online_Hotel and Online_Motel
                     // share page 4, as does "Online", the name ProcesarNotificacion makes of both.
                     acceso = await db.AccesoPage((int)PosiblePage.ComparacionPage);
                 }
                 else
-                    if(body == tipos[1])
+                    if(nombre == tipos[1])
                 {
                     acceso = await db.AccesoPage((int)PosiblePage.FacturadoPage);
                 }
                 else
-                        if (body == tipos[2])
+                        if (nombre == tipos[2])
                 {
                     acceso = await db.AccesoPage((int)PosiblePage.DatoTecnicoPage);
                 }
                 else
-                            if (body == tipos[3])
+                            if (nombre == tipos[3])
                 {
                     acceso = await db.AccesoPage((int)PosiblePage.OcupacionPage);
                 }
                 else
-                                if (body == tipos[4] || body == "Online")
+                                if (nombre == tipos[4] || nombre == "Online")
                 {
                     acceso = await db.AccesoPage((int)PosiblePage.OnlinePage);
                 }
                 else
-                    if (body == tipos[5])
+                    if (nombre == tipos[5])
                 {
                     acceso = await db.AccesoPage((int)PosiblePage.OnlinePage);
                 }
                 else
-                                if (body == tipos[6])
+                                if (nombre == tipos[6])
                 {
                     acceso = await db.AccesoPage((int)PosiblePage.DisponibilidadPage);
                 }
                 if (!acceso)
                 {
-                    body = body.Replace(body, string.Empty);
+                    nombre = string.Empty;
                 }
-                return body;
+                return nombre;
             }
             catch (Exception)
             {
                 // If the access check fails with an exception, the name is shown anyway.
-                return body;
+                return nombre;
             }
         }
 
@@ -578,10 +578,10 @@ namespace LANNETRA.Droid.FirebaseNotifications
         // 100. The aspect ratio is not preserved.
         public static Bitmap getCroppedBitmap(Bitmap bmp)
         {
-            int radius = bmp.Width > bmp.Height ? bmp.Width : bmp.Height;
+            int size = bmp.Width > bmp.Height ? bmp.Width : bmp.Height;
             Bitmap sbmp;
-            if (bmp.Width != radius || bmp.Height != radius)
-                sbmp = Bitmap.CreateScaledBitmap(bmp, radius, radius, false);
+            if (bmp.Width != size || bmp.Height != size)
+                sbmp = Bitmap.CreateScaledBitmap(bmp, size, size, false);
             else
                 sbmp = bmp;
 

@@ -191,7 +191,7 @@ namespace LANNETRA.ViewModels
             this.BackCommand = new Command(NavegarAtras);
             this.CargaOcupacionCommand = new Command(Sincronizar);
             this.MostrarAjustesCommand = new Command(MostrarAjustes);
-            this.RefrescarCommand = new Command(ConsultaDisponibilidad);
+            this.RefrescarCommand = new Command(ConsultaComparacion);
 
             // This holds the same collection instance as MainViewModel, so changes to the settings
             // list are shared between the two.
@@ -201,7 +201,7 @@ namespace LANNETRA.ViewModels
             // Loads whatever is already stored locally, without contacting the server. It runs
             // fire-and-forget, and its errors are caught and shown inside
             // ConsultaComparacionAsync.
-            ConsultaDisponibilidad();
+            ConsultaComparacion();
         }
 
         /// <summary>
@@ -277,7 +277,7 @@ namespace LANNETRA.ViewModels
             }
         }
 
-        private async void ConsultaDisponibilidad()
+        private async void ConsultaComparacion()
         {
             await ConsultaComparacionAsync();
         }

@@ -358,10 +358,10 @@ namespace LANNETRA.ViewModels
             try
             {
                 var acceso = await MainViewModel.GetInstance().DataService.AccesoHotelPage((int)PosiblePage.DisponibilidadPage, (int)PosibleHotel.Nord);
-                var nuevosArriviDataRow = new List<DisponibilitaGridViewModel>();
+                var filasDisponibilidad = new List<DisponibilitaGridViewModel>();
                 if (acceso)
                 {
-                    nuevosArriviDataRow = disponibilidad.Select(s => new DisponibilitaGridViewModel()
+                    filasDisponibilidad = disponibilidad.Select(s => new DisponibilitaGridViewModel()
                     {
                         DATA = s.Data,
                         MANIF = s.N_MANIF,
@@ -375,7 +375,7 @@ namespace LANNETRA.ViewModels
                         ColorHasta = SetColorDayHasta(s.N_MANIF, s.DayOfWeek, s.Data),
                     }).ToList();
                 }
-                return nuevosArriviDataRow;
+                return filasDisponibilidad;
             }
             catch (Exception ex)
             {
@@ -391,10 +391,10 @@ namespace LANNETRA.ViewModels
             try
             {
                 var acceso = await MainViewModel.GetInstance().DataService.AccesoHotelPage((int)PosiblePage.DisponibilidadPage, (int)PosibleHotel.Ovest);
-                var nuevosArriviDataRow = new List<DisponibilitaGridViewModel>();
+                var filasDisponibilidad = new List<DisponibilitaGridViewModel>();
                 if (acceso)
                 {
-                    nuevosArriviDataRow = disponibilidad.Select(s => new DisponibilitaGridViewModel()
+                    filasDisponibilidad = disponibilidad.Select(s => new DisponibilitaGridViewModel()
                     {
                         DATA = s.Data,
                         MANIF = s.O_MANIF,
@@ -410,7 +410,7 @@ namespace LANNETRA.ViewModels
                         ColorHasta = SetColorDayHasta(s.O_MANIF, s.DayOfWeek, s.Data),
                     }).ToList();
                 }
-                return nuevosArriviDataRow;
+                return filasDisponibilidad;
             }
             catch (Exception ex)
             {
@@ -426,11 +426,11 @@ namespace LANNETRA.ViewModels
             try
             {
                 var acceso = await MainViewModel.GetInstance().DataService.AccesoHotelPage((int)PosiblePage.DisponibilidadPage, (int)PosibleHotel.Stadio);
-                var nuevosArriviDataRow = new List<DisponibilitaGridViewModel>();
+                var filasDisponibilidad = new List<DisponibilitaGridViewModel>();
 
                 if (acceso)
                 {
-                    nuevosArriviDataRow = disponibilidad.Select(s => new DisponibilitaGridViewModel()
+                    filasDisponibilidad = disponibilidad.Select(s => new DisponibilitaGridViewModel()
                     {
                         DATA = s.Data,
                         MANIF = s.S_MANIF,
@@ -445,7 +445,7 @@ namespace LANNETRA.ViewModels
                         ColorHasta = SetColorDayHasta(s.S_MANIF, s.DayOfWeek, s.Data),
                     }).ToList();
                 }
-                return nuevosArriviDataRow;
+                return filasDisponibilidad;
             }
             catch (Exception ex)
             {

@@ -216,8 +216,8 @@ namespace LANNETRA.ViewModels
 
                 // Access is checked again against the data service on every tap, separately from
                 // the IsEnabled flags loaded once when this page was built.
-                bool accesoHotel = await MainViewModel.GetInstance().DataService.AccesoPage((int)PosiblePage.FacturadoPage);
-                if (!accesoHotel) {
+                bool accesoPage = await MainViewModel.GetInstance().DataService.AccesoPage((int)PosiblePage.FacturadoPage);
+                if (!accesoPage) {
                     await Application.Current.MainPage.DisplayAlert("LANNETRA", "Senza accesso a questa opzione", "OK");
                     await Task.Delay(1000);
                     MainViewModel.GetInstance().IsRunning = false;
@@ -255,8 +255,8 @@ namespace LANNETRA.ViewModels
             try {
                 MainViewModel.GetInstance().IsRunning = true;
 
-                bool accesoHotel = await MainViewModel.GetInstance().DataService.AccesoPage((int)PosiblePage.DatoTecnicoPage);
-                if (!accesoHotel) {
+                bool accesoPage = await MainViewModel.GetInstance().DataService.AccesoPage((int)PosiblePage.DatoTecnicoPage);
+                if (!accesoPage) {
                     await Application.Current.MainPage.DisplayAlert("LANNETRA", "Senza accesso a questa opzione", "OK");
                     await Task.Delay(1000);
                     MainViewModel.GetInstance().IsRunning = false;
@@ -285,8 +285,8 @@ namespace LANNETRA.ViewModels
             try {
                 MainViewModel.GetInstance().IsRunning = true;
 
-                bool accesoHotel = await MainViewModel.GetInstance().DataService.AccesoPage((int)PosiblePage.DisponibilidadPage);
-                if (!accesoHotel) {
+                bool accesoPage = await MainViewModel.GetInstance().DataService.AccesoPage((int)PosiblePage.DisponibilidadPage);
+                if (!accesoPage) {
                     await Application.Current.MainPage.DisplayAlert("LANNETRA", "Senza accesso a questa opzione", "OK");
                     await Task.Delay(1000);
                     MainViewModel.GetInstance().IsRunning = false;
@@ -316,8 +316,8 @@ namespace LANNETRA.ViewModels
             try {
                 MainViewModel.GetInstance().IsRunning = true;
 
-                bool accesoHotel = await MainViewModel.GetInstance().DataService.AccesoPage((int)PosiblePage.OnlinePage);
-                if (!accesoHotel) {
+                bool accesoPage = await MainViewModel.GetInstance().DataService.AccesoPage((int)PosiblePage.OnlinePage);
+                if (!accesoPage) {
                     await Application.Current.MainPage.DisplayAlert("LANNETRA", "Senza accesso a questa opzione", "OK");
                     await Task.Delay(1000);
                     MainViewModel.GetInstance().IsRunning = false;
@@ -347,8 +347,8 @@ namespace LANNETRA.ViewModels
             try {
                 MainViewModel.GetInstance().IsRunning = true;
 
-                bool accesoHotel = await MainViewModel.GetInstance().DataService.AccesoPage((int)PosiblePage.OcupacionPage);
-                if (!accesoHotel) {
+                bool accesoPage = await MainViewModel.GetInstance().DataService.AccesoPage((int)PosiblePage.OcupacionPage);
+                if (!accesoPage) {
                     await Application.Current.MainPage.DisplayAlert("LANNETRA", "Senza accesso a questa opzione", "OK");
                     await Task.Delay(1000);
                     MainViewModel.GetInstance().IsRunning = false;
@@ -378,8 +378,8 @@ namespace LANNETRA.ViewModels
             try {
                 MainViewModel.GetInstance().IsRunning = true;
 
-                bool accesoHotel = await MainViewModel.GetInstance().DataService.AccesoPage((int)PosiblePage.ComparacionPage);
-                if (!accesoHotel) {
+                bool accesoPage = await MainViewModel.GetInstance().DataService.AccesoPage((int)PosiblePage.ComparacionPage);
+                if (!accesoPage) {
                     await Application.Current.MainPage.DisplayAlert("LANNETRA", "Senza accesso a questa opzione", "OK");
                     await Task.Delay(1000);
                     MainViewModel.GetInstance().IsRunning = false;

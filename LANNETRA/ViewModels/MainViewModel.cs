@@ -206,10 +206,10 @@ namespace LANNETRA.ViewModels
         {
             try
             {
-                // ExistDatas returns true when the parameter table is empty or unreadable, so a
+                // NoExistenDatos returns true when the parameter table is empty or unreadable, so a
                 // full load runs only when no local data is found.
-                var existeDatos = await ExistDatas();
-                if (existeDatos)
+                var noExistenDatos = await NoExistenDatos();
+                if (noExistenDatos)
                 {
                     await CargaLANNETRAAllData();
                 }
@@ -273,23 +273,23 @@ namespace LANNETRA.ViewModels
         }
 
         /// <summary>
-        /// Despite the name, true means no local parameters yet; an exception counts as no data
+        /// True means no local parameters yet; an exception counts as no data
         /// too.
         /// </summary>
-        private async Task<bool> ExistDatas()
+        private async Task<bool> NoExistenDatos()
         {
-            bool existe = true;
+            bool sinDatos = true;
             try {
 
                 var todosParametros = await DataService.GetAllParametrosLocal();
                 if (todosParametros != null && todosParametros.Count > 0)
                 {
-                    existe = false;
+                    sinDatos = false;
                 }
 
-                return existe;
+                return sinDatos;
             } catch (Exception) {
-                return existe;
+                return sinDatos;
             }
         }        
     }

@@ -200,13 +200,13 @@ namespace LANNETRA.ViewModels
         /// record, stays null, and so do all its cells.
         /// </summary>
         public async Task<ObservableCollection<DayTecniciGridViewModel>> ConvertToDayTecnicoGrid(
-            System.Collections.Generic.List<DayTecnicoLocalModel> dayFac)
+            System.Collections.Generic.List<DayTecnicoLocalModel> dayTecnicoLocal)
         {
-            DayTecnicoLocalModel DayFacNord = null;
-            DayTecnicoLocalModel DayFacOvest = null;
-            DayTecnicoLocalModel DayFacStadio = null;
-            DayTecnicoLocalModel DayFacCons = null;
-            string fechaFacturado = string.Empty;
+            DayTecnicoLocalModel tecnicoNord = null;
+            DayTecnicoLocalModel tecnicoOvest = null;
+            DayTecnicoLocalModel tecnicoStadio = null;
+            DayTecnicoLocalModel tecnicoCons = null;
+            string fechaTecnico = string.Empty;
 
             // Without access to every hotel on page 2, each hotel is checked on its own and the
             // consolidated record is never loaded. Its column then stays empty.
@@ -214,199 +214,199 @@ namespace LANNETRA.ViewModels
             {
                 if (await MainViewModel.GetInstance().DataService.AccesoHotelPage((int)PosiblePage.DatoTecnicoPage, (int)PosibleHotel.Nord))
                 {
-                    DayFacNord = dayFac.Where(w => w.NomeHotel == NombreHotel.Nord).FirstOrDefault();
+                    tecnicoNord = dayTecnicoLocal.Where(w => w.NomeHotel == NombreHotel.Nord).FirstOrDefault();
                     // The title date is overwritten by each permitted hotel that has a record, so
                     // the last one in the order Nord, Ovest, Stadio wins. With Nord and Stadio
                     // permitted and both present, Stadio's date is used. A missing record keeps
                     // the earlier date.
-                    fechaFacturado = DayFacNord?.Data.ToString("dd/MM/yyyy") ?? fechaFacturado;
+                    fechaTecnico = tecnicoNord?.Data.ToString("dd/MM/yyyy") ?? fechaTecnico;
                 }
 
                 if (await MainViewModel.GetInstance().DataService.AccesoHotelPage((int)PosiblePage.DatoTecnicoPage, (int)PosibleHotel.Ovest))
                 {
-                    DayFacOvest = dayFac.Where(w => w.NomeHotel == NombreHotel.Ovest).FirstOrDefault();
-                    fechaFacturado = DayFacOvest?.Data.ToString("dd/MM/yyyy") ?? fechaFacturado;
+                    tecnicoOvest = dayTecnicoLocal.Where(w => w.NomeHotel == NombreHotel.Ovest).FirstOrDefault();
+                    fechaTecnico = tecnicoOvest?.Data.ToString("dd/MM/yyyy") ?? fechaTecnico;
                 }
 
                 if (await MainViewModel.GetInstance().DataService.AccesoHotelPage((int)PosiblePage.DatoTecnicoPage, (int)PosibleHotel.Stadio))
                 {
-                    DayFacStadio = dayFac.Where(w => w.NomeHotel == NombreHotel.Stadio).FirstOrDefault();
+                    tecnicoStadio = dayTecnicoLocal.Where(w => w.NomeHotel == NombreHotel.Stadio).FirstOrDefault();
 
-                    fechaFacturado = DayFacStadio?.Data.ToString("dd/MM/yyyy") ?? fechaFacturado;
+                    fechaTecnico = tecnicoStadio?.Data.ToString("dd/MM/yyyy") ?? fechaTecnico;
                 }
             }
             else
             {
                 // With full access, all three hotels and the consolidated record are loaded.
-                DayFacNord = dayFac.Where(w => w.NomeHotel == NombreHotel.Nord).FirstOrDefault();
-                DayFacOvest = dayFac.Where(w => w.NomeHotel == NombreHotel.Ovest).FirstOrDefault();
-                DayFacStadio = dayFac.Where(w => w.NomeHotel == NombreHotel.Stadio).FirstOrDefault();
-                DayFacCons = dayFac.Where(w => w.NomeHotel == NombreHotel.Cons).FirstOrDefault();
+                tecnicoNord = dayTecnicoLocal.Where(w => w.NomeHotel == NombreHotel.Nord).FirstOrDefault();
+                tecnicoOvest = dayTecnicoLocal.Where(w => w.NomeHotel == NombreHotel.Ovest).FirstOrDefault();
+                tecnicoStadio = dayTecnicoLocal.Where(w => w.NomeHotel == NombreHotel.Stadio).FirstOrDefault();
+                tecnicoCons = dayTecnicoLocal.Where(w => w.NomeHotel == NombreHotel.Cons).FirstOrDefault();
 
                 // In this branch the title date comes from Nord alone. If Nord has no record, the
                 // title ends with an empty date even when other hotels have data.
-                fechaFacturado = DayFacNord?.Data.ToString("dd/MM/yyyy") ?? fechaFacturado;
+                fechaTecnico = tecnicoNord?.Data.ToString("dd/MM/yyyy") ?? fechaTecnico;
             }
             // For example, a record dated 5 March 2024 gives the title "Dati Tecnici del
             // 05/03/2024".
-            Titulo = "Dati Tecnici del " + fechaFacturado;
+            Titulo = "Dati Tecnici del " + fechaTecnico;
 
-            var tempDayTaxGrid = new ObservableCollection<DayTecniciGridViewModel>();
+            var gridTecnico = new ObservableCollection<DayTecniciGridViewModel>();
 
             // The "n0" format rounds to a whole number and adds group separators for the current
             // culture, so 12345.6 becomes "12,346" in an English culture. A null value leaves the
             // cell null rather than showing zero.
-            tempDayTaxGrid.Add(
+            gridTecnico.Add(
                 new DayTecniciGridViewModel
                 {
                     Nombre = "CAMERE",
-                    TotalNord = DayFacNord?.NumCam?.ToString("n0"),
-                    TotalOvest = DayFacOvest?.NumCam?.ToString("n0"),
-                    TotalStadio = DayFacStadio?.NumCam?.ToString("n0"),
-                    TotalConsolidado = DayFacCons?.NumCam?.ToString("n0")
+                    TotalNord = tecnicoNord?.NumCam?.ToString("n0"),
+                    TotalOvest = tecnicoOvest?.NumCam?.ToString("n0"),
+                    TotalStadio = tecnicoStadio?.NumCam?.ToString("n0"),
+                    TotalConsolidado = tecnicoCons?.NumCam?.ToString("n0")
                 });
 
-            tempDayTaxGrid.Add(
+            gridTecnico.Add(
                 new DayTecniciGridViewModel
                 {
                     Nombre = "Prod. Totale",
-                    TotalNord = DayFacNord?.Prod_TOT?.ToString("n0"),
-                    TotalOvest = DayFacOvest?.Prod_TOT?.ToString("n0"),
-                    TotalStadio = DayFacStadio?.Prod_TOT?.ToString("n0"),
-                    TotalConsolidado = DayFacCons?.Prod_TOT?.ToString("n0")
+                    TotalNord = tecnicoNord?.Prod_TOT?.ToString("n0"),
+                    TotalOvest = tecnicoOvest?.Prod_TOT?.ToString("n0"),
+                    TotalStadio = tecnicoStadio?.Prod_TOT?.ToString("n0"),
+                    TotalConsolidado = tecnicoCons?.Prod_TOT?.ToString("n0")
                 });
 
-            tempDayTaxGrid.Add(
+            gridTecnico.Add(
                 new DayTecniciGridViewModel
                 {
                     Nombre = "Hotel",
-                    TotalNord = DayFacNord?.Prod_HO?.ToString("n0"),
-                    TotalOvest = DayFacOvest?.Prod_HO?.ToString("n0"),
-                    TotalStadio = DayFacStadio?.Prod_HO?.ToString("n0"),
-                    TotalConsolidado = DayFacCons?.Prod_HO?.ToString("n0")
+                    TotalNord = tecnicoNord?.Prod_HO?.ToString("n0"),
+                    TotalOvest = tecnicoOvest?.Prod_HO?.ToString("n0"),
+                    TotalStadio = tecnicoStadio?.Prod_HO?.ToString("n0"),
+                    TotalConsolidado = tecnicoCons?.Prod_HO?.ToString("n0")
                 });
 
-            tempDayTaxGrid.Add(
+            gridTecnico.Add(
                 new DayTecniciGridViewModel
                 {
                     Nombre = "Convenz.",
-                    TotalNord = DayFacNord?.Prod_C?.ToString("n0"),
-                    TotalOvest = DayFacOvest?.Prod_C?.ToString("n0"),
-                    TotalStadio = DayFacStadio?.Prod_C?.ToString("n0"),
-                    TotalConsolidado = DayFacCons?.Prod_C?.ToString("n0")
+                    TotalNord = tecnicoNord?.Prod_C?.ToString("n0"),
+                    TotalOvest = tecnicoOvest?.Prod_C?.ToString("n0"),
+                    TotalStadio = tecnicoStadio?.Prod_C?.ToString("n0"),
+                    TotalConsolidado = tecnicoCons?.Prod_C?.ToString("n0")
                 });
 
-            tempDayTaxGrid.Add(
+            gridTecnico.Add(
                 new DayTecniciGridViewModel
                 {
                     Nombre = "Normali",
-                    TotalNord = DayFacNord?.Prod_N?.ToString("n0"),
-                    TotalOvest = DayFacOvest?.Prod_N?.ToString("n0"),
-                    TotalStadio = DayFacStadio?.Prod_N?.ToString("n0"),
-                    TotalConsolidado = DayFacCons?.Prod_N?.ToString("n0")
+                    TotalNord = tecnicoNord?.Prod_N?.ToString("n0"),
+                    TotalOvest = tecnicoOvest?.Prod_N?.ToString("n0"),
+                    TotalStadio = tecnicoStadio?.Prod_N?.ToString("n0"),
+                    TotalConsolidado = tecnicoCons?.Prod_N?.ToString("n0")
                 });
 
-            tempDayTaxGrid.Add(
+            gridTecnico.Add(
                 new DayTecniciGridViewModel
                 {
                     Nombre = "Portali",
-                    TotalNord = DayFacNord?.Prod_P?.ToString("n0"),
-                    TotalOvest = DayFacOvest?.Prod_P?.ToString("n0"),
-                    TotalStadio = DayFacStadio?.Prod_P?.ToString("n0"),
-                    TotalConsolidado = DayFacCons?.Prod_P?.ToString("n0")
+                    TotalNord = tecnicoNord?.Prod_P?.ToString("n0"),
+                    TotalOvest = tecnicoOvest?.Prod_P?.ToString("n0"),
+                    TotalStadio = tecnicoStadio?.Prod_P?.ToString("n0"),
+                    TotalConsolidado = tecnicoCons?.Prod_P?.ToString("n0")
                 });
 
-            tempDayTaxGrid.Add(
+            gridTecnico.Add(
                 new DayTecniciGridViewModel
                 {
                     Nombre = "Work",
-                    TotalNord = DayFacNord?.Prod_W?.ToString("n0"),
-                    TotalOvest = DayFacOvest?.Prod_W?.ToString("n0"),
-                    TotalStadio = DayFacStadio?.Prod_W?.ToString("n0"),
-                    TotalConsolidado = DayFacCons?.Prod_W?.ToString("n0")
+                    TotalNord = tecnicoNord?.Prod_W?.ToString("n0"),
+                    TotalOvest = tecnicoOvest?.Prod_W?.ToString("n0"),
+                    TotalStadio = tecnicoStadio?.Prod_W?.ToString("n0"),
+                    TotalConsolidado = tecnicoCons?.Prod_W?.ToString("n0")
                 });
 
-            tempDayTaxGrid.Add(
+            gridTecnico.Add(
                 new DayTecniciGridViewModel
                 {
                     Nombre = "Gruppi",
-                    TotalNord = DayFacNord?.Prod_G?.ToString("n0"),
-                    TotalOvest = DayFacOvest?.Prod_G?.ToString("n0"),
-                    TotalStadio = DayFacStadio?.Prod_G?.ToString("n0"),
-                    TotalConsolidado = DayFacCons?.Prod_G?.ToString("n0")
+                    TotalNord = tecnicoNord?.Prod_G?.ToString("n0"),
+                    TotalOvest = tecnicoOvest?.Prod_G?.ToString("n0"),
+                    TotalStadio = tecnicoStadio?.Prod_G?.ToString("n0"),
+                    TotalConsolidado = tecnicoCons?.Prod_G?.ToString("n0")
                 });
 
-            tempDayTaxGrid.Add(
+            gridTecnico.Add(
                 new DayTecniciGridViewModel
                 {
                     Nombre = "Meeting",
-                    TotalNord = DayFacNord?.Prod_R?.ToString("n0"),
-                    TotalOvest = DayFacOvest?.Prod_R?.ToString("n0"),
-                    TotalStadio = DayFacStadio?.Prod_R?.ToString("n0"),
-                    TotalConsolidado = DayFacCons?.Prod_R?.ToString("n0")
+                    TotalNord = tecnicoNord?.Prod_R?.ToString("n0"),
+                    TotalOvest = tecnicoOvest?.Prod_R?.ToString("n0"),
+                    TotalStadio = tecnicoStadio?.Prod_R?.ToString("n0"),
+                    TotalConsolidado = tecnicoCons?.Prod_R?.ToString("n0")
                 });
 
-            tempDayTaxGrid.Add(
+            gridTecnico.Add(
                 new DayTecniciGridViewModel
                 {
                     Nombre = "Motel",
-                    TotalNord = DayFacNord?.Prod_M?.ToString("n0"),
-                    TotalOvest = DayFacOvest?.Prod_M?.ToString("n0"),
-                    TotalStadio = DayFacStadio?.Prod_M?.ToString("n0"),
-                    TotalConsolidado = DayFacCons?.Prod_M?.ToString("n0")
+                    TotalNord = tecnicoNord?.Prod_M?.ToString("n0"),
+                    TotalOvest = tecnicoOvest?.Prod_M?.ToString("n0"),
+                    TotalStadio = tecnicoStadio?.Prod_M?.ToString("n0"),
+                    TotalConsolidado = tecnicoCons?.Prod_M?.ToString("n0")
                 });
 
-            tempDayTaxGrid.Add(
+            gridTecnico.Add(
                 new DayTecniciGridViewModel
                 {
                     Nombre = "Ristorazione",
-                    TotalNord = DayFacNord?.Rist?.ToString("n0"),
-                    TotalOvest = DayFacOvest?.Rist?.ToString("n0"),
-                    TotalStadio = DayFacStadio?.Rist?.ToString("n0"),
-                    TotalConsolidado = DayFacCons?.Rist?.ToString("n0")
+                    TotalNord = tecnicoNord?.Rist?.ToString("n0"),
+                    TotalOvest = tecnicoOvest?.Rist?.ToString("n0"),
+                    TotalStadio = tecnicoStadio?.Rist?.ToString("n0"),
+                    TotalConsolidado = tecnicoCons?.Rist?.ToString("n0")
                 });
 
-            tempDayTaxGrid.Add(
+            gridTecnico.Add(
                 new DayTecniciGridViewModel
                 {
                     Nombre = "Bar",
-                    TotalNord = DayFacNord?.Bar?.ToString("n0"),
-                    TotalOvest = DayFacOvest?.Bar?.ToString("n0"),
-                    TotalStadio = DayFacStadio?.Bar?.ToString("n0"),
-                    TotalConsolidado = DayFacCons?.Bar?.ToString("n0")
+                    TotalNord = tecnicoNord?.Bar?.ToString("n0"),
+                    TotalOvest = tecnicoOvest?.Bar?.ToString("n0"),
+                    TotalStadio = tecnicoStadio?.Bar?.ToString("n0"),
+                    TotalConsolidado = tecnicoCons?.Bar?.ToString("n0")
                 });
 
-            tempDayTaxGrid.Add(
+            gridTecnico.Add(
                 new DayTecniciGridViewModel
                 {
                     Nombre = "Lavanderia",
-                    TotalNord = DayFacNord?.Lav?.ToString("n0"),
-                    TotalOvest = DayFacOvest?.Lav?.ToString("n0"),
-                    TotalStadio = DayFacStadio?.Lav?.ToString("n0"),
-                    TotalConsolidado = DayFacCons?.Lav?.ToString("n0")
+                    TotalNord = tecnicoNord?.Lav?.ToString("n0"),
+                    TotalOvest = tecnicoOvest?.Lav?.ToString("n0"),
+                    TotalStadio = tecnicoStadio?.Lav?.ToString("n0"),
+                    TotalConsolidado = tecnicoCons?.Lav?.ToString("n0")
                 });
 
-            tempDayTaxGrid.Add(
+            gridTecnico.Add(
                 new DayTecniciGridViewModel
                 {
                     Nombre = "Trasporti",
-                    TotalNord = DayFacNord?.Trasp?.ToString("n0"),
-                    TotalOvest = DayFacOvest?.Trasp?.ToString("n0"),
-                    TotalStadio = DayFacStadio?.Trasp?.ToString("n0"),
-                    TotalConsolidado = DayFacCons?.Trasp?.ToString("n0")
+                    TotalNord = tecnicoNord?.Trasp?.ToString("n0"),
+                    TotalOvest = tecnicoOvest?.Trasp?.ToString("n0"),
+                    TotalStadio = tecnicoStadio?.Trasp?.ToString("n0"),
+                    TotalConsolidado = tecnicoCons?.Trasp?.ToString("n0")
                 });
 
-            tempDayTaxGrid.Add(
+            gridTecnico.Add(
                 new DayTecniciGridViewModel
                 {
                     Nombre = "Meeting",
-                    TotalNord = DayFacNord?.Meet?.ToString("n0"),
-                    TotalOvest = DayFacOvest?.Meet?.ToString("n0"),
-                    TotalStadio = DayFacStadio?.Meet?.ToString("n0"),
-                    TotalConsolidado = DayFacCons?.Meet?.ToString("n0")
+                    TotalNord = tecnicoNord?.Meet?.ToString("n0"),
+                    TotalOvest = tecnicoOvest?.Meet?.ToString("n0"),
+                    TotalStadio = tecnicoStadio?.Meet?.ToString("n0"),
+                    TotalConsolidado = tecnicoCons?.Meet?.ToString("n0")
                 });
 
-            return tempDayTaxGrid;
+            return gridTecnico;
         }
 
         #endregion Metodos

@@ -1,7 +1,7 @@
 namespace LANNETRA.Views {
     public partial class DisponibilidadPage : Xamarin.Forms.ContentPage {
 
-        private sealed partial class RowTemplate {
+        private sealed partial class StadioRowTemplate {
 
             internal object LoadDataTemplate() {
                 Xamarin.Forms.Grid grid = new Xamarin.Forms.Grid {

@@ -26,7 +26,7 @@ namespace LANNETRA.Views
             // own row layout.
             listNord.ItemTemplate = new DataTemplate(LoadDataTemplateNord);
             listOvest.ItemTemplate = new DataTemplate(LoadDataTemplateOvest);
-            listStadio.ItemTemplate = new DataTemplate(new RowTemplate().LoadDataTemplate);
+            listStadio.ItemTemplate = new DataTemplate(new StadioRowTemplate().LoadDataTemplate);
 
             //Seleccionar el primer hotel que este permitido
 

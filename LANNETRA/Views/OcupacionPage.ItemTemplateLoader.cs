@@ -24,136 +24,136 @@ namespace LANNETRA.Views
             {
 				// Zero spacing lets the cell backgrounds touch, so the styled cells form a
 				// continuous band.
-				Grid _Grid = new Grid();
-				_Grid.ColumnSpacing = 0;
-				_Grid.RowSpacing = 0;
+				Grid grid = new Grid();
+				grid.ColumnSpacing = 0;
+				grid.RowSpacing = 0;
 				// All seven columns are one star wide, so the row width is split evenly (a
 				// 350-unit row gives 50 per cell). Adding a cell means adding a column here too,
 				// or the cell will not get a column of its own.
-				ColumnDefinition _ColumnDefinition = new ColumnDefinition();
-				_ColumnDefinition.Width = GridLength.Star;
-				_Grid.ColumnDefinitions.Add(_ColumnDefinition);
-				ColumnDefinition _ColumnDefinition1 = new ColumnDefinition();
-				_ColumnDefinition1.Width = GridLength.Star;
-				_Grid.ColumnDefinitions.Add(_ColumnDefinition1);
-				ColumnDefinition _ColumnDefinition2 = new ColumnDefinition();
-				_ColumnDefinition2.Width = GridLength.Star;
-				_Grid.ColumnDefinitions.Add(_ColumnDefinition2);
-				ColumnDefinition _ColumnDefinition3 = new ColumnDefinition();
-				_ColumnDefinition3.Width = GridLength.Star;
-				_Grid.ColumnDefinitions.Add(_ColumnDefinition3);
-				ColumnDefinition _ColumnDefinition4 = new ColumnDefinition();
-				_ColumnDefinition4.Width = GridLength.Star;
-				_Grid.ColumnDefinitions.Add(_ColumnDefinition4);
-				ColumnDefinition _ColumnDefinition5 = new ColumnDefinition();
-				_ColumnDefinition5.Width = GridLength.Star;
-				_Grid.ColumnDefinitions.Add(_ColumnDefinition5);
-				ColumnDefinition _ColumnDefinition6 = new ColumnDefinition();
-				_ColumnDefinition6.Width = GridLength.Star;
-				_Grid.ColumnDefinitions.Add(_ColumnDefinition6);
+				ColumnDefinition dataColumn = new ColumnDefinition();
+				dataColumn.Width = GridLength.Star;
+				grid.ColumnDefinitions.Add(dataColumn);
+				ColumnDefinition hotelColumn = new ColumnDefinition();
+				hotelColumn.Width = GridLength.Star;
+				grid.ColumnDefinitions.Add(hotelColumn);
+				ColumnDefinition motelColumn = new ColumnDefinition();
+				motelColumn.Width = GridLength.Star;
+				grid.ColumnDefinitions.Add(motelColumn);
+				ColumnDefinition nordColumn = new ColumnDefinition();
+				nordColumn.Width = GridLength.Star;
+				grid.ColumnDefinitions.Add(nordColumn);
+				ColumnDefinition ovestColumn = new ColumnDefinition();
+				ovestColumn.Width = GridLength.Star;
+				grid.ColumnDefinitions.Add(ovestColumn);
+				ColumnDefinition stadioColumn = new ColumnDefinition();
+				stadioColumn.Width = GridLength.Star;
+				grid.ColumnDefinitions.Add(stadioColumn);
+				ColumnDefinition consColumn = new ColumnDefinition();
+				consColumn.Width = GridLength.Star;
+				grid.ColumnDefinitions.Add(consColumn);
 				{
-					Xamarin.Forms.PancakeView.PancakeView _PancakeView = new Xamarin.Forms.PancakeView.PancakeView();
-					_PancakeView.SetValue(Grid.ColumnProperty, 0);
-					_PancakeView.Style = (Xamarin.Forms.Style)FindStaticResource("StyleButtonYumiCons");
+					Xamarin.Forms.PancakeView.PancakeView dataCell = new Xamarin.Forms.PancakeView.PancakeView();
+					dataCell.SetValue(Grid.ColumnProperty, 0);
+					dataCell.Style = (Xamarin.Forms.Style)FindStaticResource("StyleButtonYumiCons");
 					{
-						Label _Label = new Label();
+						Label dataLabel = new Label();
 						// "dd-MM" shows day and month only, for example 05-03. If the bound value
 						// is not a date, the format does not apply.
-						_Label.SetBinding(Label.TextProperty, new Binding {StringFormat = "{0:dd-MM}", Path = "Data"});
-						_Label.Style = (Xamarin.Forms.Style)FindStaticResource("StyleLabelCenter");
-						_PancakeView.SetValue(Xamarin.Forms.ContentView.ContentProperty, _Label);
+						dataLabel.SetBinding(Label.TextProperty, new Binding {StringFormat = "{0:dd-MM}", Path = "Data"});
+						dataLabel.Style = (Xamarin.Forms.Style)FindStaticResource("StyleLabelCenter");
+						dataCell.SetValue(Xamarin.Forms.ContentView.ContentProperty, dataLabel);
 					}
-					_Grid.Children.Add(_PancakeView);
+					grid.Children.Add(dataCell);
 				}
 				{
-					Xamarin.Forms.PancakeView.PancakeView _PancakeView1 = new Xamarin.Forms.PancakeView.PancakeView();
-					_PancakeView1.SetValue(Grid.ColumnProperty, 1);
-					_PancakeView1.Style = (Xamarin.Forms.Style)FindStaticResource("StyleButtonYumiNordDett");
+					Xamarin.Forms.PancakeView.PancakeView hotelCell = new Xamarin.Forms.PancakeView.PancakeView();
+					hotelCell.SetValue(Grid.ColumnProperty, 1);
+					hotelCell.Style = (Xamarin.Forms.Style)FindStaticResource("StyleButtonYumiNordDett");
 					{
-						Label _Label1 = new Label();
+						Label hotelLabel = new Label();
 						// "#.0" keeps one decimal and drops a leading zero: 72.46 shows as 72.5,
 						// 0.5 as .5, and 0 as .0. The decimal separator follows the current
 						// culture.
-						_Label1.SetBinding(Label.TextProperty, new Binding {StringFormat = "{0:#.0}", Path = "N_OccPerc_HO"});
-						_Label1.Style = (Xamarin.Forms.Style)FindStaticResource("StyleLabelRight");
+						hotelLabel.SetBinding(Label.TextProperty, new Binding {StringFormat = "{0:#.0}", Path = "N_OccPerc_HO"});
+						hotelLabel.Style = (Xamarin.Forms.Style)FindStaticResource("StyleLabelRight");
 						// Setting the alignment after the style overrides any alignment the style
 						// gives for this label.
-						_Label1.SetValue(Label.HorizontalTextAlignmentProperty, new TextAlignmentConverter().ConvertFromInvariantString("End"));
-						_PancakeView1.SetValue(Xamarin.Forms.ContentView.ContentProperty, _Label1);
+						hotelLabel.SetValue(Label.HorizontalTextAlignmentProperty, TextAlignment.End);
+						hotelCell.SetValue(Xamarin.Forms.ContentView.ContentProperty, hotelLabel);
 					}
-					_Grid.Children.Add(_PancakeView1);
+					grid.Children.Add(hotelCell);
 				}
 				{
-					Xamarin.Forms.PancakeView.PancakeView _PancakeView2 = new Xamarin.Forms.PancakeView.PancakeView();
-					_PancakeView2.SetValue(Grid.ColumnProperty, 2);
-					_PancakeView2.Style = (Xamarin.Forms.Style)FindStaticResource("StyleButtonYumiNordDett");
+					Xamarin.Forms.PancakeView.PancakeView motelCell = new Xamarin.Forms.PancakeView.PancakeView();
+					motelCell.SetValue(Grid.ColumnProperty, 2);
+					motelCell.Style = (Xamarin.Forms.Style)FindStaticResource("StyleButtonYumiNordDett");
 					{
-						Label _Label2 = new Label();
-						_Label2.SetBinding(Label.TextProperty, new Binding {StringFormat = "{0:#.0}", Path = "N_OccPerc_MO"});
-						_Label2.Style = (Xamarin.Forms.Style)FindStaticResource("StyleLabelRight");
-						_Label2.SetValue(Label.HorizontalTextAlignmentProperty, new TextAlignmentConverter().ConvertFromInvariantString("End"));
-						_PancakeView2.SetValue(Xamarin.Forms.ContentView.ContentProperty, _Label2);
+						Label motelLabel = new Label();
+						motelLabel.SetBinding(Label.TextProperty, new Binding {StringFormat = "{0:#.0}", Path = "N_OccPerc_MO"});
+						motelLabel.Style = (Xamarin.Forms.Style)FindStaticResource("StyleLabelRight");
+						motelLabel.SetValue(Label.HorizontalTextAlignmentProperty, TextAlignment.End);
+						motelCell.SetValue(Xamarin.Forms.ContentView.ContentProperty, motelLabel);
 					}
-					_Grid.Children.Add(_PancakeView2);
+					grid.Children.Add(motelCell);
 				}
 				{
-					Xamarin.Forms.PancakeView.PancakeView _PancakeView3 = new Xamarin.Forms.PancakeView.PancakeView();
-					_PancakeView3.SetValue(Grid.ColumnProperty, 3);
-					_PancakeView3.Style = (Xamarin.Forms.Style)FindStaticResource("StyleButtonYumiNord");
+					Xamarin.Forms.PancakeView.PancakeView nordCell = new Xamarin.Forms.PancakeView.PancakeView();
+					nordCell.SetValue(Grid.ColumnProperty, 3);
+					nordCell.Style = (Xamarin.Forms.Style)FindStaticResource("StyleButtonYumiNord");
 					{
-						Label _Label3 = new Label();
-						_Label3.SetBinding(Label.TextProperty, new Binding {StringFormat = "{0:#.0}", Path = "N_OccPerc_AL"});
-						_Label3.Style = (Xamarin.Forms.Style)FindStaticResource("StyleLabelRight");
-						_Label3.SetValue(Label.HorizontalTextAlignmentProperty, new TextAlignmentConverter().ConvertFromInvariantString("End"));
-						_PancakeView3.SetValue(Xamarin.Forms.ContentView.ContentProperty, _Label3);
+						Label nordLabel = new Label();
+						nordLabel.SetBinding(Label.TextProperty, new Binding {StringFormat = "{0:#.0}", Path = "N_OccPerc_AL"});
+						nordLabel.Style = (Xamarin.Forms.Style)FindStaticResource("StyleLabelRight");
+						nordLabel.SetValue(Label.HorizontalTextAlignmentProperty, TextAlignment.End);
+						nordCell.SetValue(Xamarin.Forms.ContentView.ContentProperty, nordLabel);
 					}
-					_Grid.Children.Add(_PancakeView3);
+					grid.Children.Add(nordCell);
 				}
 				{
-					Xamarin.Forms.PancakeView.PancakeView _PancakeView4 = new Xamarin.Forms.PancakeView.PancakeView();
-					_PancakeView4.SetValue(Grid.ColumnProperty, 4);
-					_PancakeView4.Style = (Xamarin.Forms.Style)FindStaticResource("StyleButtonYumiOvest");
+					Xamarin.Forms.PancakeView.PancakeView ovestCell = new Xamarin.Forms.PancakeView.PancakeView();
+					ovestCell.SetValue(Grid.ColumnProperty, 4);
+					ovestCell.Style = (Xamarin.Forms.Style)FindStaticResource("StyleButtonYumiOvest");
 					{
-						Label _Label4 = new Label();
-						_Label4.SetBinding(Label.TextProperty, new Binding {StringFormat = "{0:#.0}", Path = "O_OccPerc_AL"});
-						_Label4.Style = (Xamarin.Forms.Style)FindStaticResource("StyleLabelRight");
-						_Label4.SetValue(Label.HorizontalTextAlignmentProperty, new TextAlignmentConverter().ConvertFromInvariantString("End"));
+						Label ovestLabel = new Label();
+						ovestLabel.SetBinding(Label.TextProperty, new Binding {StringFormat = "{0:#.0}", Path = "O_OccPerc_AL"});
+						ovestLabel.Style = (Xamarin.Forms.Style)FindStaticResource("StyleLabelRight");
+						ovestLabel.SetValue(Label.HorizontalTextAlignmentProperty, TextAlignment.End);
 						// Only this area's value gets its own text colour. Because it is set after
 						// the style, it takes precedence over the style's colour. The cast needs
 						// the resource to be a Color, or it throws InvalidCastException.
-						_Label4.TextColor = (Color)FindStaticResource("ColorTextOvest");
-						_PancakeView4.SetValue(Xamarin.Forms.ContentView.ContentProperty, _Label4);
+						ovestLabel.TextColor = (Color)FindStaticResource("ColorTextOvest");
+						ovestCell.SetValue(Xamarin.Forms.ContentView.ContentProperty, ovestLabel);
 					}
-					_Grid.Children.Add(_PancakeView4);
+					grid.Children.Add(ovestCell);
 				}
 				{
-					Xamarin.Forms.PancakeView.PancakeView _PancakeView5 = new Xamarin.Forms.PancakeView.PancakeView();
-					_PancakeView5.SetValue(Grid.ColumnProperty, 5);
-					_PancakeView5.Style = (Xamarin.Forms.Style)FindStaticResource("StyleButtonYumiStadio");
+					Xamarin.Forms.PancakeView.PancakeView stadioCell = new Xamarin.Forms.PancakeView.PancakeView();
+					stadioCell.SetValue(Grid.ColumnProperty, 5);
+					stadioCell.Style = (Xamarin.Forms.Style)FindStaticResource("StyleButtonYumiStadio");
 					{
-						Label _Label5 = new Label();
-						_Label5.SetBinding(Label.TextProperty, new Binding {StringFormat = "{0:#.0}", Path = "S_OccPerc_AL"});
-						_Label5.Style = (Xamarin.Forms.Style)FindStaticResource("StyleLabelRight");
-						_Label5.SetValue(Label.HorizontalTextAlignmentProperty, new TextAlignmentConverter().ConvertFromInvariantString("End"));
-						_PancakeView5.SetValue(Xamarin.Forms.ContentView.ContentProperty, _Label5);
+						Label stadioLabel = new Label();
+						stadioLabel.SetBinding(Label.TextProperty, new Binding {StringFormat = "{0:#.0}", Path = "S_OccPerc_AL"});
+						stadioLabel.Style = (Xamarin.Forms.Style)FindStaticResource("StyleLabelRight");
+						stadioLabel.SetValue(Label.HorizontalTextAlignmentProperty, TextAlignment.End);
+						stadioCell.SetValue(Xamarin.Forms.ContentView.ContentProperty, stadioLabel);
 					}
-					_Grid.Children.Add(_PancakeView5);
+					grid.Children.Add(stadioCell);
 				}
 				{
-					Xamarin.Forms.PancakeView.PancakeView _PancakeView6 = new Xamarin.Forms.PancakeView.PancakeView();
-					_PancakeView6.SetValue(Grid.ColumnProperty, 6);
+					Xamarin.Forms.PancakeView.PancakeView consCell = new Xamarin.Forms.PancakeView.PancakeView();
+					consCell.SetValue(Grid.ColumnProperty, 6);
 					// The last area reuses the style of the date cell.
-					_PancakeView6.Style = (Xamarin.Forms.Style)FindStaticResource("StyleButtonYumiCons");
+					consCell.Style = (Xamarin.Forms.Style)FindStaticResource("StyleButtonYumiCons");
 					{
-						Label _Label6 = new Label();
-						_Label6.SetBinding(Label.TextProperty, new Binding {StringFormat = "{0:#.0}", Path = "C_OccPerc_AL"});
-						_Label6.Style = (Xamarin.Forms.Style)FindStaticResource("StyleLabelRight");
-						_Label6.SetValue(Label.HorizontalTextAlignmentProperty, new TextAlignmentConverter().ConvertFromInvariantString("End"));
-						_PancakeView6.SetValue(Xamarin.Forms.ContentView.ContentProperty, _Label6);
+						Label consLabel = new Label();
+						consLabel.SetBinding(Label.TextProperty, new Binding {StringFormat = "{0:#.0}", Path = "C_OccPerc_AL"});
+						consLabel.Style = (Xamarin.Forms.Style)FindStaticResource("StyleLabelRight");
+						consLabel.SetValue(Label.HorizontalTextAlignmentProperty, TextAlignment.End);
+						consCell.SetValue(Xamarin.Forms.ContentView.ContentProperty, consLabel);
 					}
-					_Grid.Children.Add(_PancakeView6);
+					grid.Children.Add(consCell);
 				}
-				return _Grid;
+				return grid;
             }
 
             /// <summary>

@@ -8,7 +8,7 @@ namespace LANNETRA.Droid
     /// Only shows NotificationLayout; the alert ID and number here equal nothing in MainActivity
     /// except the number 100.
     /// </summary>
-    public class NotificationAcvivity : Activity
+    public class NotificationActivity : Activity
     {
         internal static readonly string CHANNEL_ID_ALERT = "my_notification_channel_alert";
 
