@@ -10,7 +10,7 @@ using Xunit;
 
 namespace LANNETRA.Tests
 {
-    // Jobs 14 and 15: the push message "Update" and its notification.
+    // The push message "Update" and its notification.
     public class PushTests : PushTest
     {
         public PushTests(ApiServerFixture server) : base(server)

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace LANNETRA.Tests
 {
-    /// <summary>Helpers of the tests of the home page and the report pages (jobs 4 to 12).</summary>
+    /// <summary>Helpers of the tests of the home page and the report pages.</summary>
     public abstract class ReportTest : PhoneTest
     {
         /// <summary>Giulia Bianchi's phone: she may see Nord and Ovest, and no Comparazione.</summary>
@@ -59,7 +59,7 @@ namespace LANNETRA.Tests
         }
     }
 
-    // Jobs 4 to 12: the home page, the full sync, the six report pages and Preferenze.
+    // The home page, the full sync, the six report pages and Preferenze.
     public class ReportTests : ReportTest
     {
         public ReportTests(ApiServerFixture server) : base(server)

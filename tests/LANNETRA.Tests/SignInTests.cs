@@ -6,7 +6,7 @@ using Xunit;
 
 namespace LANNETRA.Tests
 {
-    // Jobs 1, 2, 3 and 13: start, device check and sign-in, Retry and the activation mail, token renewal.
+    // Start, device check and sign-in, Retry and the activation mail, token renewal.
     public class SignInTests : PhoneTest
     {
         const string Giulia = "2b9e8d7c-6a5f-4e3d-8c2b-1a0f9e8d7c6b";
